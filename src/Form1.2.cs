@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using Microsoft.ApplicationBlocks.Updater;
 using CrystalDecisions.Windows.Forms;
 using CrystalDecisions.Shared;
-using CrystalDecisions.ReportSource;
 using CrystalDecisions.CrystalReports.Engine;
 using TourUtil;
 using GlobalDefines;

@@ -18,7 +18,6 @@ using TourUtil;
 using Microsoft.ApplicationBlocks.Updater;
 using CrystalDecisions.Windows.Forms;
 using CrystalDecisions.Shared;
-using CrystalDecisions.ReportSource;
 using CrystalDecisions.CrystalReports.Engine ;
 
 namespace TourClient

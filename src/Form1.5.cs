@@ -19,7 +19,6 @@ using TourClient.TService;
 using TourData;
 using TourUtil;
 using C1.Win.C1List;
-using AppMessages = GlobalDefines.Defines.AppMessages;
 
 namespace TourClient
 {

@@ -8,11 +8,8 @@ using System.Configuration;
 using Microsoft.ApplicationBlocks.Updater;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
-using TourUtil.Accpac; 
-using TourUtil.SystemRoutines;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1Input;
-using TourLog = TourUtil.Log;
 using TourClient.TService;
 
 namespace TourClient

@@ -16,10 +16,50 @@ namespace TourClient
 		private int iQty;
 		private decimal iDiscount;
 		private decimal iDiscountPercent;
-		private int iBookingID;
+		private long iBookingID;
 		private int iBookingLineNo;
 		private decimal iDeposit;
 		private string iItemType;
+		private long tripID;
+		private string tourTime;
+		private string tourID;
+
+		/// <summary>
+		/// Every field starts at an empty string or zero, so a default Item never hands null to
+		/// code that reads its strings or amounts.
+		/// </summary>
+		public Item()
+		{
+			iItemType = "";
+			iCatCode = "";
+			iDescr = "";
+			iPrice = 0M;
+			iDiscount = 0M;
+			iDiscountPercent = 0m;
+			iDeposit = 0M;
+			iQty = 0;
+			iBookingID = 0;
+			tripID = 0;
+			tourTime = "";
+			tourID = "";
+		}
+
+		/// <summary>
+		/// This constructor leaves BookingID and TripID at 0 and TourTime as null, because it never
+		/// assigns them; callers must set them afterwards if needed.
+		/// </summary>
+		public Item(string LineType, string CatCode, string ItemDescr, decimal ItemPrice, decimal ItemDisc, decimal ItemDiscPer, decimal DepAmount, int Qty, string TourID)
+		{
+			this.iItemType = LineType;
+			this.iCatCode = CatCode;
+			this.iDescr = ItemDescr;
+			this.iPrice = ItemPrice;
+			this.iDiscount = ItemDisc;
+			this.iDiscountPercent = ItemDiscPer;
+			this.iDeposit = DepAmount;
+			this.iQty = Qty;
+			this.tourID = TourID;
+		}
 
 		public string ItemType
 		{
@@ -83,7 +123,7 @@ namespace TourClient
 				}
 		}
 
-		public int BookingID
+		public long BookingID
 		{
 			get	{return(iBookingID);}
 			set	{iBookingID = value;}
@@ -93,6 +133,24 @@ namespace TourClient
 		{
 			get	{return(iBookingLineNo);}
 			set	{iBookingLineNo = value;}
+		}
+
+		public long TripID
+		{
+			get { return this.tripID; }
+			set { this.tripID = value; }
+		}
+
+		public string TourTime
+		{
+			get { return this.tourTime; }
+			set { this.tourTime = value; }
+		}
+
+		public string TourID
+		{
+			get { return this.tourID; }
+			set { this.tourID = value; }
 		}
 	}
 }

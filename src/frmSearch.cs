@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using C1.Win.C1TrueDBGrid;
 using TourData;
 using TourClient.TService;
 using GlobalDefines;
@@ -433,7 +432,7 @@ namespace TourClient
 				myService.Url	  = System.Configuration.ConfigurationSettings.AppSettings["TourServiceURL"];
 				myService.CookieContainer = cookies;
 				
-				TService.SearchParameters	FilterCriteria;
+				SearchParameters	FilterCriteria;
 				FilterCriteria.FromDate		=	dateFrom.Value;
 				FilterCriteria.ToDate		=	dateTo.Value;
 				FilterCriteria.FirstName	=	txtFirstName.Text;
