@@ -1,0 +1,1 @@
+-- Transactions.mdb: the register's local database (options, invoices and journals until posted).
