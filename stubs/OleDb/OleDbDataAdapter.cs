@@ -1,0 +1,26 @@
+// Stand-in for the System.Data.OleDb provider: the data adapter. System.Data's DbDataAdapter does
+// the work (Update writes new rows through InsertCommand, inside the command's OleDbTransaction).
+using System.Data.Common;
+
+namespace System.Data.OleDb
+{
+	public sealed class OleDbDataAdapter : DbDataAdapter
+	{
+		public OleDbDataAdapter() { }
+
+		public OleDbDataAdapter(OleDbCommand selectCommand)
+		{
+			SelectCommand = selectCommand;
+		}
+
+		public OleDbDataAdapter(string selectCommandText, OleDbConnection selectConnection)
+		{
+			SelectCommand = new OleDbCommand(selectCommandText, selectConnection);
+		}
+
+		public new OleDbCommand SelectCommand { get { return (OleDbCommand)base.SelectCommand; } set { base.SelectCommand = value; } }
+		public new OleDbCommand InsertCommand { get { return (OleDbCommand)base.InsertCommand; } set { base.InsertCommand = value; } }
+		public new OleDbCommand UpdateCommand { get { return (OleDbCommand)base.UpdateCommand; } set { base.UpdateCommand = value; } }
+		public new OleDbCommand DeleteCommand { get { return (OleDbCommand)base.DeleteCommand; } set { base.DeleteCommand = value; } }
+	}
+}
