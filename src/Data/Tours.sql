@@ -5,8 +5,6 @@
 -- ---------------------------------------------------------------------------------------------
 -- Lookup tables read by the client
 -- ---------------------------------------------------------------------------------------------
-PRAGMA journal_mode = WAL;
-
 -- Equipment (vessels) and the tours run on them. DURATION is Accpac time (HHMMSSCC).
 CREATE TABLE TMEQUIP (
 	IDEQUIP  VARCHAR(12) NOT NULL PRIMARY KEY,

@@ -1,7 +1,5 @@
 -- Transactions.mdb: the register's local database (options, invoices and journals until posted).
--- SQLite; the build runs it through sqlite3 when the file is missing. Write-ahead logging lets the
--- poster delete posted invoices while its header reader is still open, as Jet allows.
-PRAGMA journal_mode = WAL;
+-- SQLite; the build runs it through sqlite3 when the file is missing.
 
 -- Register options: one row, T01. VERSION is the schema version Register.InitializeTransactionDB
 -- brings older files up to.

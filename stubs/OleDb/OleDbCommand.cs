@@ -40,7 +40,7 @@ namespace System.Data.OleDb
 		public override int CommandTimeout { get; set; } = 30;
 		public override CommandType CommandType { get; set; } = CommandType.Text;
 		public override bool DesignTimeVisible { get; set; } = true;
-		public override UpdateRowSource UpdatedRowSource { get; set; } = UpdateRowSource.None;
+		public override UpdateRowSource UpdatedRowSource { get; set; } = UpdateRowSource.Both;
 
 		public new OleDbConnection Connection { get { return connection; } set { connection = value; } }
 		protected override DbConnection DbConnection { get { return connection; } set { connection = (OleDbConnection)value; } }

@@ -1,6 +1,8 @@
 // Stand-in for the System.Data.OleDb provider (Jet and SQL Server OleDb providers): the connection,
 // over an SQLite file opened through Mono.Data.Sqlite. "Data Source=" names the file; a relative
-// name is taken beside the program. Other keys (Provider, password) are ignored.
+// name is taken beside the program. Other keys (Provider, password) are ignored. The file is used
+// with write-ahead logging, so that one connection can write while another still reads (the
+// invoice poster deletes posted invoices while its reader is open), as Jet allows.
 using System.Data.Common;
 using System.IO;
 using Mono.Data.Sqlite;
@@ -59,7 +61,7 @@ namespace System.Data.OleDb
 			string file = DataSource;
 			if (!File.Exists(file))
 				throw new OleDbException("Could not find file '" + file + "'.");
-			SqliteConnection c = new SqliteConnection("Data Source=" + file + ";Version=3");
+			SqliteConnection c = new SqliteConnection("Data Source=" + file + ";Version=3;Journal Mode=WAL");
 			try
 			{
 				c.Open();
