@@ -173,6 +173,17 @@ namespace C1.Win.C1FlexGrid
 		}
 	}
 
+	// The cell editor keeps Enter and Escape for itself, so a form's accept or cancel button
+	// does not take them.
+	class CellEditor : TextBox
+	{
+		protected override bool IsInputKey(Keys keyData)
+		{
+			Keys k = keyData & Keys.KeyCode;
+			return k == Keys.Enter || k == Keys.Escape || base.IsInputKey(keyData);
+		}
+	}
+
 	public class C1FlexGrid : Control, ISupportInitialize
 	{
 		object dataSource;
@@ -185,7 +196,7 @@ namespace C1.Win.C1FlexGrid
 		Dictionary<long, Image> cellImages = new Dictionary<long, Image>();
 		VScrollBar vScroll = new VScrollBar();
 		HScrollBar hScroll = new HScrollBar();
-		TextBox editor;
+		CellEditor editor;
 		bool redraw = true;
 		int row = -1, col = -1;
 		int selRow1 = -1, selCol1 = -1, selRow2 = -1, selCol2 = -1;
@@ -763,7 +774,7 @@ namespace C1.Win.C1FlexGrid
 			ShowCell(row, col);
 			if (editor == null)
 			{
-				editor = new TextBox();
+				editor = new CellEditor();
 				editor.BorderStyle = BorderStyle.None;
 				editor.KeyDown += delegate(object s, KeyEventArgs k)
 				{
