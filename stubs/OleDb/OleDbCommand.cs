@@ -66,10 +66,14 @@ namespace System.Data.OleDb
 			SqliteCommand cmd = Build();
 			try
 			{
-				return new OleDbDataReader(cmd.ExecuteReader(behavior), SelectItems(commandText));
+				OleDbDataReader r = new OleDbDataReader(cmd, cmd.ExecuteReader(behavior), SelectItems(commandText));
+				connection.Readers.RemoveAll(x => x.IsClosed);
+				connection.Readers.Add(r);
+				return r;
 			}
 			catch (SqliteException e)
 			{
+				cmd.Dispose();
 				throw new OleDbException(e.Message, e);
 			}
 		}

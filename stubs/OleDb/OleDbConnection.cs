@@ -2,7 +2,10 @@
 // over an SQLite file opened through Mono.Data.Sqlite. "Data Source=" names the file; a relative
 // name is taken beside the program. Other keys (Provider, password) are ignored. The file is used
 // with write-ahead logging, so that one connection can write while another still reads (the
-// invoice poster deletes posted invoices while its reader is open), as Jet allows.
+// invoice poster deletes posted invoices while its reader is open), as Jet allows; each commit is
+// copied back into the file at once, so a copy of the file holds it. Closing the connection
+// closes the readers left open on it.
+using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
 using Mono.Data.Sqlite;
@@ -13,6 +16,7 @@ namespace System.Data.OleDb
 	{
 		string connectionString = "";
 		internal SqliteConnection Inner;
+		internal List<OleDbDataReader> Readers = new List<OleDbDataReader>();
 
 		static OleDbConnection()
 		{
@@ -65,6 +69,8 @@ namespace System.Data.OleDb
 			try
 			{
 				c.Open();
+				using (SqliteCommand cmd = new SqliteCommand("PRAGMA wal_autocheckpoint = 1", c))
+					cmd.ExecuteNonQuery();
 			}
 			catch (SqliteException e)
 			{
@@ -78,13 +84,9 @@ namespace System.Data.OleDb
 		{
 			if (Inner == null)
 				return;
-			// Jet keeps everything in the one file: move what the write-ahead log holds into it.
-			try
-			{
-				using (SqliteCommand cmd = new SqliteCommand("PRAGMA wal_checkpoint(PASSIVE)", Inner))
-					cmd.ExecuteNonQuery();
-			}
-			catch (SqliteException) { }
+			foreach (OleDbDataReader r in Readers)
+				r.Close();
+			Readers.Clear();
 			Inner.Dispose();
 			Inner = null;
 		}

@@ -9,11 +9,13 @@ namespace System.Data.OleDb
 {
 	public sealed class OleDbDataReader : DbDataReader
 	{
+		SqliteCommand command;
 		SqliteDataReader inner;
 		string[] selectItems;
 
-		internal OleDbDataReader(SqliteDataReader inner, string[] selectItems)
+		internal OleDbDataReader(SqliteCommand command, SqliteDataReader inner, string[] selectItems)
 		{
+			this.command = command;
 			this.inner = inner;
 			this.selectItems = selectItems;
 		}
@@ -84,7 +86,12 @@ namespace System.Data.OleDb
 		}
 
 		public override bool NextResult() { return inner.NextResult(); }
-		public override void Close() { inner.Close(); }
+		public override void Close()
+		{
+			inner.Close();
+			command.Dispose();
+		}
+
 		public override DataTable GetSchemaTable() { return inner.GetSchemaTable(); }
 		public override int Depth { get { return 0; } }
 		public override int FieldCount { get { return inner.FieldCount; } }
