@@ -124,7 +124,7 @@ namespace TourClient.Tests
 			Assert.Equal("IDBOOK IDTRIP TRIPTIME NAME PHONE SEATQTY STATUS NOTES", Columns(book));
 			Assert.Equal(new[] { "John Smith", "Mary Jones" }, new[] { book.Rows[0]["NAME"], book.Rows[1]["NAME"] });
 			Assert.Equal("Sunset Cruise", tourNotes.Substring(0, 60).Trim());
-			Assert.Equal((long)Sql("SELECT DURATION FROM TMTOURS WHERE IDTOUR = 'SUNSET'"), long.Parse(tripNotes.Substring(0, 10)));
+			Assert.Equal(Convert.ToInt64(Sql("SELECT DURATION FROM TMTOURS WHERE IDTOUR = 'SUNSET'")), long.Parse(tripNotes.Substring(0, 10)));
 		}
 
 		[Fact]
