@@ -1193,7 +1193,6 @@ namespace TourClient
 			// 
 			// panelStatus
 			// 
-			this.panelStatus.Text = "Offline";
 			this.panelStatus.Width = 150;
 			// 
 			// panelProgress
