@@ -30,7 +30,7 @@ namespace TourClient
 		private Transaction trans;
 		private Security tourSecurity;
 		private Tour tour;
-		// One string[] {IDITEM, IDPRCAT, PRICE} per entry of cboPrice, in the same order.
+		// One string[] {IDITEM, IDPRCAT, PRICE, DESCR} per entry of cboPrice, in the same order.
 		private ArrayList prices;
 		private BookingResult result;
 		private bool connectionError;
@@ -173,12 +173,12 @@ namespace TourClient
 		}
 
 		/// <summary>
-		/// Lists the tour's prices from TMPRICE as "IDITEM  IDPRCAT  price".
+		/// Lists the tour's prices from TMPRICE as "IDITEM  DESCR  price".
 		/// </summary>
 		private void FillPrices()
 		{
 			OleDbConnection conn = new OleDbConnection(Defines.GetConnectionStrings().LookupConnection);
-			OleDbCommand cmd = new OleDbCommand("SELECT IDITEM, IDPRCAT, PRICE FROM TMPRICE WHERE IDTOUR = ? ORDER BY IDITEM", conn);
+			OleDbCommand cmd = new OleDbCommand("SELECT IDITEM, IDPRCAT, PRICE, DESCR FROM TMPRICE WHERE IDTOUR = ? ORDER BY IDITEM", conn);
 			cmd.Parameters.Add("@IDTOUR", OleDbType.VarChar).Value = tour.TourID.Trim();
 			try
 			{
@@ -186,9 +186,9 @@ namespace TourClient
 				OleDbDataReader dr = cmd.ExecuteReader();
 				while (dr.Read())
 				{
-					string[] price = new string[] { dr["IDITEM"].ToString().Trim(), dr["IDPRCAT"].ToString().Trim(), Convert.ToDecimal(dr["PRICE"]).ToString("0.00") };
+					string[] price = new string[] { dr["IDITEM"].ToString().Trim(), dr["IDPRCAT"].ToString().Trim(), Convert.ToDecimal(dr["PRICE"]).ToString("0.00"), dr["DESCR"].ToString().Trim() };
 					prices.Add(price);
-					cboPrice.Items.Add(price[0].PadRight(12) + price[1].PadRight(12) + price[2]);
+					cboPrice.Items.Add(price[0].PadRight(8) + price[3].PadRight(32) + price[2].PadLeft(8));
 				}
 				dr.Close();
 			}
@@ -261,7 +261,7 @@ namespace TourClient
 			TicketItem ticket = new TicketItem();
 			ticket.ItemType = "Ticket";
 			ticket.CategoryCode = b.PriceCategory;
-			ticket.Description = tour.TourDescription.Trim() + " - " + b.PriceCode;
+			ticket.Description = ((string[])prices[cboPrice.SelectedIndex])[3];
 			ticket.Price = b.Price;
 			ticket.Quantity = b.SeatQty;
 			ticket.SeatCount = 1;
