@@ -555,10 +555,6 @@ namespace TourClient
 
 					// get information for each invoice and send it off
 					Invoice newInvoice = new Invoice();
-					// One detail object and one payment object are made per invoice and refilled
-					// on each row before being added to the lists.
-					InvoiceDetail newDetail = new InvoiceDetail();
-					InvoicePayment newPayment = new InvoicePayment();
 
 					// get the invoice header info
 					FillInvoice(ref newInvoice, ref drHeader);
@@ -569,6 +565,8 @@ namespace TourClient
 					// identify an invoice.
 					while (drDetail.Read()) 
 					{
+						// A new object per line, so every line arrives with its own values.
+						InvoiceDetail newDetail = new InvoiceDetail();
 						FillDetail(ref newDetail, ref drDetail);
 						newInvoice.Details.Add(newDetail);
 					}
@@ -578,6 +576,7 @@ namespace TourClient
 					drPayment = ReadPayments(drHeader["IDREG"], drHeader["TRANSDATE"], drHeader["TRANSTIME"], ref tpConnection3);
 					while (drPayment.Read()) 
 					{
+						InvoicePayment newPayment = new InvoicePayment();
 						FillPayment(ref newPayment, ref drPayment);
 						newInvoice.Payments.Add(newPayment);
 					}

@@ -83,8 +83,6 @@ namespace TourClient
 				while(reader.Read())
 				{
 					TourData.Invoice tmpInvoice = new TourData.Invoice();
-					TourData.InvoiceDetail tmpInvDetail = new TourData.InvoiceDetail();
-					TourData.InvoicePayment tmpInvPayment = new TourData.InvoicePayment();
 
 					FillInvoice(ref tmpInvoice, ref reader);
 					// Warns on the last allowed attempt. With PostInvoicesRetry at 3, an invoice
@@ -98,6 +96,8 @@ namespace TourClient
 					detailReader = ReadDetails(reader["IDREG"], reader["TRANSDATE"], reader["TRANSTIME"], ref drConn1);
 					while(detailReader.Read())
 					{
+						// A new object per line, so every line arrives with its own values.
+						TourData.InvoiceDetail tmpInvDetail = new TourData.InvoiceDetail();
 						FillDetail(ref tmpInvDetail, ref detailReader);
 						tmpInvoice.Details.Add(tmpInvDetail);
 					}
@@ -106,6 +106,7 @@ namespace TourClient
 					paymentsReader = ReadPayments(reader["IDREG"], reader["TRANSDATE"], reader["TRANSTIME"], ref drConn2);
 					while(paymentsReader.Read())
 					{
+						TourData.InvoicePayment tmpInvPayment = new TourData.InvoicePayment();
 						FillPayment(ref tmpInvPayment, ref paymentsReader);
 						tmpInvoice.Payments.Add(tmpInvPayment);
 					}
