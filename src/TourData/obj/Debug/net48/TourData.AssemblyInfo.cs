@@ -13,7 +13,7 @@ using System.Reflection;
 [assembly: System.Reflection.AssemblyCompanyAttribute("TourData")]
 [assembly: System.Reflection.AssemblyConfigurationAttribute("Debug")]
 [assembly: System.Reflection.AssemblyFileVersionAttribute("1.0.0.0")]
-[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+b7e0cd371a356472192805013ad641f550901055")]
+[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+e1769ed02e1625370ed502b6ca28ddb435a281bc")]
 [assembly: System.Reflection.AssemblyProductAttribute("TourData")]
 [assembly: System.Reflection.AssemblyTitleAttribute("TourData")]
 [assembly: System.Reflection.AssemblyVersionAttribute("1.0.0.0")]

@@ -1,0 +1,31 @@
+// Stands in for the Crystal Reports shared types (CrystalDecisions.Shared): the enumerations and
+// logon classes that the client passes to the report engine stand-in.
+namespace CrystalDecisions.Shared
+{
+	public enum OpenReportMethod
+	{
+		OpenReportByDefault,
+		OpenReportByTempCopy
+	}
+
+	public enum ExportFormatType
+	{
+		NoFormat,
+		PortableDocFormat,
+		Text
+	}
+
+	public class ConnectionInfo
+	{
+		public string ServerName = "";
+		public string DatabaseName = "";
+		public string UserID = "";
+		public string Password = "";
+	}
+
+	public class TableLogOnInfo
+	{
+		public ConnectionInfo ConnectionInfo = new ConnectionInfo();
+		public string TableName = "";
+	}
+}
