@@ -62,19 +62,18 @@ namespace TourClient
 			this.crystalReportViewer1.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.crystalReportViewer1.Location = new System.Drawing.Point(0, 0);
 			this.crystalReportViewer1.Name = "crystalReportViewer1";
-			this.crystalReportViewer1.Size = new System.Drawing.Size(792, 566);
+			this.crystalReportViewer1.Size = new System.Drawing.Size(640, 480);
 			this.crystalReportViewer1.TabIndex = 0;
 			// 
 			// formReport
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-			this.ClientSize = new System.Drawing.Size(792, 566);
+			this.ClientSize = new System.Drawing.Size(640, 480);
 			this.Controls.Add(this.crystalReportViewer1);
 			this.Name = "formReport";
 			this.ShowInTaskbar = false;
-			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "Report";
-			this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
 			this.ResumeLayout(false);
 
 		}

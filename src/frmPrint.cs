@@ -64,9 +64,8 @@ namespace TourClient
             // trailing separator; if the setting is missing the path becomes just "\\" and
             // resolves to the root of the current drive.
             _reportPath = System.Configuration.ConfigurationSettings.AppSettings["ReportsPath"] + "\\";
-            // GetTempPath already ends with a separator, so the paths built from this contain a
-            // doubled backslash, which Windows file APIs accept.
-            _exportPath = System.IO.Path.GetTempPath() + "\\";
+            // GetTempPath already ends with a separator.
+            _exportPath = System.IO.Path.GetTempPath();
 		}
 
 		/// <summary>
