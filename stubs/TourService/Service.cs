@@ -19,7 +19,7 @@ namespace TourService
 
 		public Service(string dbPath)
 		{
-			connString = "Data Source=" + dbPath + ";Default Timeout=10";
+			connString = "Data Source=" + dbPath + ";Default Timeout=10;Journal Mode=WAL";
 		}
 
 		#region data helpers
