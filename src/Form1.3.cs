@@ -246,7 +246,7 @@ namespace TourClient
 		
 		/// <summary>
 		/// The private menu item is usable only on a cell that holds trip data, and its check
-		/// mirrors the stored Private flag.
+		/// mirrors the stored Private flag, as the Locked item's check mirrors the trip status.
 		/// </summary>
 		private void GetPrivateTripFlag(int row, int col)
 		{
@@ -263,6 +263,7 @@ namespace TourClient
 					cMenuPrivate.Checked=true;
 				else
 					cMenuPrivate.Checked=false;
+				cMenuLocked.Checked = tempTripInfo.Status == TripStatus.LOCKED;
 			}
 			else
 				cMenuPrivate.Enabled=false;
