@@ -529,7 +529,7 @@ namespace TourClient
 		//
 		//:::::::::::::::::::::::::::::::::::::::::::::::::::::::
 		{
-			Hide();
+			Close();
 		}
 
 		private void listBookings_DoubleClick(object sender, System.EventArgs e)
