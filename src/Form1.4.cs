@@ -265,10 +265,10 @@ namespace TourClient
                             FillTripGrid(monthCalendar1.SelectionStart, true);
                             //get the trip details and fill in the Bookings Grid
                             tripInfo.GetTripProperties(hi.Row, hi.Column);
-                            FillBookingsGrid();
                             //colour the cell with the booking, over the selection highlight
                             fgridTrips.SelectionMode = SelectionModeEnum.Cell;
                             fgridTrips.Select(tripInfo.TripRow, tripInfo.TripColumn);
+                            FillBookingsGrid();
                        }
 
                     } //if mousemove over another grid cell
