@@ -8,17 +8,20 @@ namespace TourClient.Tests
 {
 	/// <summary>
 	/// The start-up jobs on the two databases the build makes beside the tests (Tours.mdb,
-	/// Transactions.mdb): sign-in and rights, taxes, lookups, the register's settings.
+	/// Transactions.mdb): sign-in and rights, taxes, lookups, the register's settings. The lookups
+	/// show a message box on an error; FormDriver answers it, so a test cannot hang on one.
 	/// </summary>
 	public class LookupTests
 	{
+		static readonly string logPath = AppDomain.CurrentDomain.BaseDirectory;
+
 		[Theory]
 		[InlineData("ADMIN", "admin", true)]
 		[InlineData("ADMIN", "WRONG", false)]
 		[InlineData("NOBODY", "ADMIN", false)]
 		public void SignIn(string user, string password, bool accepted)
 		{
-			Security security = new Security(Application.StartupPath);
+			Security security = new Security(logPath);
 
 			Assert.Equal(accepted, security.Authenticate("", user, password));
 			Assert.Equal(accepted ? user : "", security.UserID);
@@ -27,8 +30,8 @@ namespace TourClient.Tests
 		[Fact]
 		public void ClerkLacksTheRightsAdminHas()
 		{
-			Security clerk = new Security(Application.StartupPath);
-			Security admin = new Security(Application.StartupPath);
+			Security clerk = new Security(logPath);
+			Security admin = new Security(logPath);
 			Assert.True(clerk.Authenticate("", "CLERK", "CLERK"));
 			Assert.True(admin.Authenticate("", "ADMIN", "ADMIN"));
 
@@ -53,14 +56,18 @@ namespace TourClient.Tests
 		[Fact]
 		public void VoucherPriceCodeIsFoundAndAPlainOneIsNot()
 		{
-			Assert.True(Lookups.PriceCodeIsVoucher("SUNV", "SUNSET"));
-			Assert.False(Lookups.PriceCodeIsVoucher("SUNA", "SUNSET"));
+			using (new FormDriver())
+			{
+				Assert.True(Lookups.PriceCodeIsVoucher("SUNV", "SUNSET"));
+				Assert.False(Lookups.PriceCodeIsVoucher("SUNA", "SUNSET"));
+			}
 		}
 
 		[Fact]
 		public void ExchangeRateIsRead()
 		{
-			Assert.Equal(1.35m, Lookups.GetExchangeRate());
+			using (new FormDriver())
+				Assert.Equal(1.35m, Lookups.GetExchangeRate());
 		}
 
 		[Fact]
@@ -78,16 +85,17 @@ namespace TourClient.Tests
 					"INSERT INTO TMINVH VALUES ('OLD1', 20050801, 10000000);" +
 					"CREATE TABLE TMPYMT (IDREG VARCHAR(6), USAMOUNT DOUBLE);" +
 					"CREATE TABLE PYMTJ (IDREG VARCHAR(6), USAMOUNT DOUBLE)");
-				// As the main form does: its log file first, then the register.
+				// As the main form does: its log file first, then the register (both beside the
+				// program, where the register rotates the log).
 				new LogFile(Application.StartupPath);
 
 				Register register = new Register();
 
 				Assert.Equal("OLD1", register.Name);
 				Assert.Equal(2, register.DefaultPaymentType);
-				Assert.Equal("5 1 0", Sql(db, "SELECT VERSION || ' ' || NEXTCLOSE || ' ' || RETRYCNT FROM OPTIONS, TMINVH"));
+				Assert.Equal("5 1 0", Sql(db, "SELECT VERSION || ' ' || NEXTCLOSE || ' ' || RETRYCNT FROM OPTIONS, TMINVH").ToString());
 				// The upgrade dates the log 9/1/2005, so the start-up rotates it and dates it today.
-				Assert.StartsWith(DateTime.Now.ToString("yyyy-MM-dd"), Sql(db, "SELECT LOGDATE FROM OPTIONS"));
+				Assert.Equal(DateTime.Today, ((DateTime)Sql(db, "SELECT LOGDATE FROM OPTIONS")).Date);
 			}
 			finally
 			{
@@ -96,7 +104,7 @@ namespace TourClient.Tests
 			}
 		}
 
-		static string Sql(string db, string sql)
+		static object Sql(string db, string sql)
 		{
 			using (SqliteConnection c = new SqliteConnection("Data Source=" + db))
 			{
@@ -104,7 +112,7 @@ namespace TourClient.Tests
 				using (SqliteCommand cmd = new SqliteCommand(sql, c))
 				{
 					if (sql.StartsWith("SELECT"))
-						return Convert.ToString(cmd.ExecuteScalar());
+						return cmd.ExecuteScalar();
 					cmd.ExecuteNonQuery();
 					return null;
 				}
