@@ -22,18 +22,10 @@ namespace System.Data.OleDb
 
 		public OleDbCommand() { }
 
-		public OleDbCommand(string cmdText) { CommandText = cmdText; }
-
 		public OleDbCommand(string cmdText, OleDbConnection connection)
 		{
 			CommandText = cmdText;
 			this.connection = connection;
-		}
-
-		public OleDbCommand(string cmdText, OleDbConnection connection, OleDbTransaction transaction)
-			: this(cmdText, connection)
-		{
-			this.transaction = transaction;
 		}
 
 		public override string CommandText { get { return commandText; } set { commandText = value ?? ""; } }
@@ -54,7 +46,6 @@ namespace System.Data.OleDb
 		public override void Cancel() { }
 		public override void Prepare() { }
 		protected override DbParameter CreateDbParameter() { return new OleDbParameter(); }
-		public new OleDbParameter CreateParameter() { return new OleDbParameter(); }
 
 		public new OleDbDataReader ExecuteReader()
 		{

@@ -115,14 +115,9 @@ namespace System.Data.OleDb
 			return BeginTransaction(isolationLevel);
 		}
 
-		public new OleDbCommand CreateCommand()
-		{
-			return new OleDbCommand("", this);
-		}
-
 		protected override DbCommand CreateDbCommand()
 		{
-			return CreateCommand();
+			return new OleDbCommand("", this);
 		}
 
 		public override void ChangeDatabase(string databaseName)
@@ -200,38 +195,8 @@ namespace System.Data.OleDb
 
 	public sealed class OleDbException : DbException
 	{
-		OleDbErrorCollection errors;
+		internal OleDbException(string message) : base(message) { }
 
-		internal OleDbException(string message) : this(message, null) { }
-
-		internal OleDbException(string message, Exception inner) : base(message, inner)
-		{
-			errors = new OleDbErrorCollection(new OleDbError(message));
-		}
-
-		public OleDbErrorCollection Errors { get { return errors; } }
-	}
-
-	public sealed class OleDbErrorCollection : System.Collections.ReadOnlyCollectionBase
-	{
-		internal OleDbErrorCollection(OleDbError error)
-		{
-			InnerList.Add(error);
-		}
-
-		public OleDbError this[int index] { get { return (OleDbError)InnerList[index]; } }
-	}
-
-	public sealed class OleDbError
-	{
-		string message;
-
-		internal OleDbError(string message)
-		{
-			this.message = message;
-		}
-
-		public string Message { get { return message; } }
-		public override string ToString() { return message; }
+		internal OleDbException(string message, Exception inner) : base(message, inner) { }
 	}
 }

@@ -6,18 +6,6 @@ namespace System.Data.OleDb
 {
 	public sealed class OleDbDataAdapter : DbDataAdapter
 	{
-		public OleDbDataAdapter() { }
-
-		public OleDbDataAdapter(OleDbCommand selectCommand)
-		{
-			SelectCommand = selectCommand;
-		}
-
-		public OleDbDataAdapter(string selectCommandText, OleDbConnection selectConnection)
-		{
-			SelectCommand = new OleDbCommand(selectCommandText, selectConnection);
-		}
-
 		public new OleDbCommand SelectCommand { get { return (OleDbCommand)base.SelectCommand; } set { base.SelectCommand = value; } }
 		public new OleDbCommand InsertCommand { get { return (OleDbCommand)base.InsertCommand; } set { base.InsertCommand = value; } }
 		public new OleDbCommand UpdateCommand { get { return (OleDbCommand)base.UpdateCommand; } set { base.UpdateCommand = value; } }

@@ -92,7 +92,6 @@ namespace System.Data.OleDb
 			command.Dispose();
 		}
 
-		public override DataTable GetSchemaTable() { return inner.GetSchemaTable(); }
 		public override int Depth { get { return 0; } }
 		public override int FieldCount { get { return inner.FieldCount; } }
 		public override bool HasRows { get { return inner.HasRows; } }

@@ -8,8 +8,7 @@ namespace System.Data.OleDb
 {
 	public enum OleDbType
 	{
-		SmallInt = 2, Integer = 3, Double = 5, Currency = 6, Date = 7, Boolean = 11, Decimal = 14,
-		Char = 129, WChar = 130, Numeric = 131, DBDate = 133, VarChar = 200, VarWChar = 202
+		SmallInt = 2, Integer = 3, Date = 7, Decimal = 14, Char = 129, VarChar = 200, VarWChar = 202
 	}
 
 	public sealed class OleDbParameter : DbParameter
@@ -66,12 +65,9 @@ namespace System.Data.OleDb
 				{
 					case OleDbType.SmallInt: return DbType.Int16;
 					case OleDbType.Integer: return DbType.Int32;
-					case OleDbType.Double: return DbType.Double;
-					case OleDbType.Currency: return DbType.Currency;
-					case OleDbType.Date: case OleDbType.DBDate: return DbType.DateTime;
-					case OleDbType.Boolean: return DbType.Boolean;
-					case OleDbType.Decimal: case OleDbType.Numeric: return DbType.Decimal;
-					case OleDbType.Char: case OleDbType.WChar: return DbType.StringFixedLength;
+					case OleDbType.Date: return DbType.DateTime;
+					case OleDbType.Decimal: return DbType.Decimal;
+					case OleDbType.Char: return DbType.StringFixedLength;
 					default: return DbType.String;
 				}
 			}
@@ -110,15 +106,9 @@ namespace System.Data.OleDb
 				case OleDbType.SmallInt:
 				case OleDbType.Integer:
 					return Convert.ToInt64(value, inv);
-				case OleDbType.Boolean:
-					return Convert.ToBoolean(value, inv) ? 1L : 0L;
 				case OleDbType.Date:
-				case OleDbType.DBDate:
 					return Convert.ToDateTime(value, inv);
-				case OleDbType.Double:
-				case OleDbType.Currency:
 				case OleDbType.Decimal:
-				case OleDbType.Numeric:
 					return Plain(Convert.ToDecimal(value, inv));
 				default:
 					return Convert.ToString(value, inv);
