@@ -255,8 +255,13 @@ namespace TourService
 			Messages = new string[0];
 			List<object> values = new List<object>(BookingValues(newBooking.TripID, newBooking));
 			values.Add(DisplayTime(trip["TRIPTIME"]));
-			BookingID = Convert.ToInt64(Row("INSERT INTO TMBOOK (IDTRIP, TRIPTIME, FIRSTNAME, LASTNAME, COMPANY, PHONE, PHONETYPE, EMAIL, SEATQTY, STATUS, NOTES, IDITEM, IDPRCAT, PRICE) "
-				+ "VALUES (@p0, @p13, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12); SELECT last_insert_rowid()", values.ToArray())[0]);
+			using (SqliteConnection c = new SqliteConnection(connString))
+			{
+				c.Open();
+				Command(c, "INSERT INTO TMBOOK (IDTRIP, TRIPTIME, FIRSTNAME, LASTNAME, COMPANY, PHONE, PHONETYPE, EMAIL, SEATQTY, STATUS, NOTES, IDITEM, IDPRCAT, PRICE) "
+					+ "VALUES (@p0, @p13, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12)", values.ToArray()).ExecuteNonQuery();
+				BookingID = Convert.ToInt64(Command(c, "SELECT last_insert_rowid()", new object[0]).ExecuteScalar());
+			}
 			Recount(newBooking.TripID);
 			return true;
 		}

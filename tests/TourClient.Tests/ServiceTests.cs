@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -33,7 +34,16 @@ namespace TourClient.Tests
 			string dir = AppDomain.CurrentDomain.BaseDirectory;
 			while (!File.Exists(Path.Combine(dir, "src/Data/Tours.sql")))
 				dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-			Sql(File.ReadAllText(Path.Combine(dir, "src/Data/Tours.sql")));
+			// Built as the build builds Tours.mdb.
+			ProcessStartInfo sqlite3 = new ProcessStartInfo("sqlite3", db);
+			sqlite3.UseShellExecute = false;
+			sqlite3.RedirectStandardInput = true;
+			using (Process p = Process.Start(sqlite3))
+			{
+				p.StandardInput.Write(File.ReadAllText(Path.Combine(dir, "src/Data/Tours.sql")));
+				p.StandardInput.Close();
+				p.WaitForExit();
+			}
 			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
 			free.Start();
 			int port = ((IPEndPoint)free.LocalEndpoint).Port;
