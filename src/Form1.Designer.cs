@@ -664,6 +664,7 @@ namespace TourClient
 			this.fgridReceipt.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
 				| System.Windows.Forms.AnchorStyles.Left) 
 				| System.Windows.Forms.AnchorStyles.Right)));
+			this.fgridReceipt.AllowDelete = true;
 			this.fgridReceipt.Location = new System.Drawing.Point(8, 124);
 			this.fgridReceipt.Name = "fgridReceipt";
 			this.fgridReceipt.Size = new System.Drawing.Size(700, 493);

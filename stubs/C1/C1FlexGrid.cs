@@ -117,9 +117,12 @@ namespace C1.Win.C1FlexGrid
 		internal List<Column> List = new List<Column>();
 		int fixedCount;
 
+		// A new grid has ten unbound columns, as the control does, until it is bound.
 		internal ColumnCollection(C1FlexGrid grid)
 		{
 			this.grid = grid;
+			for (int i = 0; i < 10; i++)
+				List.Add(new Column(grid, null));
 		}
 		public int Count { get { return List.Count; } }
 		public Column this[int index] { get { return List[index]; } }
