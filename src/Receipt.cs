@@ -186,12 +186,14 @@ namespace TourClient
                         // amount column, up to two lines.
                         RectangleF rectText = new RectangleF(iQtyOffset, currentY, rectPage.Width - amountSize.Width - iQtyOffset, size.Height * 2);
                         SizeF sizeTextRect = new SizeF(rectPage.Width - amountSize.Width - iQtyOffset, size.Height * 2);
-                        StringFormat stringFmt = new StringFormat();
+                        // Mono's printing clips to a layout box in the wrong units, so only the
+                        // characters that fit are drawn, unclipped.
+                        StringFormat stringFmt = new StringFormat(StringFormatFlags.NoClip);
                         int charactersFitted;
                         int linesFilled;
                         sMessage = row["DESCR"].ToString();
                         size = graph.MeasureString(sMessage, fontBody, sizeTextRect, stringFmt, out charactersFitted, out linesFilled);
-                        graph.DrawString(sMessage, fontBody, Brushes.Black, rectText);
+                        graph.DrawString(sMessage.Substring(0, charactersFitted), fontBody, Brushes.Black, rectText, stringFmt);
 
                         float heightDiff = size.Height;
 

@@ -191,7 +191,9 @@ namespace TourClient
 			// box.
 			RectangleF rectText = new RectangleF(posCol2, currentY, rectPage.Width - sizeLarge.Width - posCol2, sizeBody.Height * 2);
 			SizeF sizeText = new SizeF(rectPage.Width - sizeLarge.Width - posCol2, sizeBody.Height * 2);
-			StringFormat format = new StringFormat();
+			// Mono's printing clips to a layout box in the wrong units, so only the characters
+			// that fit are drawn, unclipped.
+			StringFormat format = new StringFormat(StringFormatFlags.NoClip);
 			line = linerow["DESCR"].ToString();
 
 			int charactersFitted, linesFitted;
@@ -200,7 +202,7 @@ namespace TourClient
 			// moves currentY past them.
 			sizeBody = graph.MeasureString(line, this.fontBody, sizeText, format, out charactersFitted, out linesFitted);
 
-			graph.DrawString(line, this.fontBody, Brushes.Black, rectText);
+			graph.DrawString(line.Substring(0, charactersFitted), this.fontBody, Brushes.Black, rectText, format);
 			float lineHeight = sizeBody.Height;
 			// sizeBody.Height already covers every fitted line, so multiplying by linesFitted adds
 			// extra space for a two-line description: roughly 4 line heights instead of 2.
