@@ -189,7 +189,7 @@ namespace TourClient
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
 			this.Name = "frmCatSumReport";
-			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "Category Summary";
 			this.ResumeLayout(false);
 
