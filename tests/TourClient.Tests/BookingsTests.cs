@@ -271,35 +271,55 @@ namespace TourClient.Tests
 			NoUnansweredDialogs();
 		}
 
-		// A booking's row header dragged onto a trip cell, as fgridBookings_BeforeMouseDown starts it.
-		DragEventArgs Drag(string name, Point target, int keyState = 0)
+		// What dragging a booking's row header carries, as fgridBookings_BeforeMouseDown starts it.
+		DataObject Dragged(string name)
 		{
 			int row = BookingRow(name);
-			string data = bookings.GetData(row, "SEATQTY") + "\t" + bookings.GetData(row, "IDBOOK") + "\t";
 			d.Form.GetType().GetField("dragSource", Any).SetValue(d.Form, bookings);
-			Point p = trips.PointToScreen(Centre(trips, target.Y, target.X));
-			return new DragEventArgs(new DataObject(data), keyState, p.X, p.Y, DragDropEffects.Move, DragDropEffects.None);
+			return new DataObject(bookings.GetData(row, "SEATQTY") + "\t" + bookings.GetData(row, "IDBOOK") + "\t");
+		}
+
+		DragEventArgs Over(Control target, Point client, DataObject data, int keyState = 0)
+		{
+			Point p = target.PointToScreen(client);
+			return new DragEventArgs(data, keyState, p.X, p.Y, DragDropEffects.Move, DragDropEffects.None);
+		}
+
+		DragEventArgs OverTrip(Point cell, DataObject data)
+		{
+			return Over(trips, Centre(trips, cell.Y, cell.X), data);
 		}
 
 		[Fact]
 		public void ABookingMovesToATripWhereItFitsAndNotWhereItDoesNot()
 		{
 			ClickTrip("Cat One", "17:30");
-			DragEventArgs refused = Drag("John Smith", Cell("Sub", "10:00"));
+			DragEventArgs refused = OverTrip(Cell("Sub", "10:00"), Dragged("John Smith"));
 			d.Call("fgridTrips_DragOver", trips, refused);
 			Assert.Equal(DragDropEffects.None, refused.Effect);
 			d.Answer(DialogResult.OK);
 			d.Call("fgridTrips_DragDrop", trips, refused);
 			Assert.Contains("Not enough seats", d.Dialogs.Last());
 
-			DragEventArgs fits = Drag("Mary Jones", Cell("Cat Two", "09:30"));
+			// With Ctrl held over the next day on the calendar, the schedule turns to that day.
+			DataObject jones = Dragged("Mary Jones");
+			MonthCalendar cal = d.Get<MonthCalendar>("monthCalendar1");
+			Point date = Enumerable.Range(0, cal.Width * cal.Height).Select(i => new Point(i % cal.Width, i / cal.Width))
+				.First(p => cal.HitTest(p).HitArea == MonthCalendar.HitArea.Date && cal.HitTest(p).Time.Date == day.AddDays(1));
+			DragEventArgs overDate = Over(cal, date, jones, 8);
+			d.Call("monthCalendar1_DragOver", cal, overDate);
+			Assert.Equal(DragDropEffects.Move, overDate.Effect);
+			Assert.Equal(day.AddDays(1), cal.SelectionStart);
+
+			DragEventArgs fits = OverTrip(Cell("Cat Two", "09:30"), jones);
 			d.Call("fgridTrips_DragOver", trips, fits);
 			Assert.Equal(DragDropEffects.Move, fits.Effect);
 			d.Call("fgridTrips_DragDrop", trips, fits);
 
-			Assert.Equal("Bookings for Cat Two on " + day.ToLongDateString() + "    09:30", d.Get<Label>("lblBookings").Text);
+			Assert.Equal("Bookings for Cat Two on " + day.AddDays(1).ToLongDateString() + "    09:30", d.Get<Label>("lblBookings").Text);
 			Assert.NotEqual(0, BookingRow("Mary Jones"));
 			Assert.Equal(28, Trip(Cell("Cat Two", "09:30")).SeatsAvailable);
+			Pick(day);
 			Assert.Equal(36, Trip(Cell("Cat One", "17:30")).SeatsAvailable);
 			ClickTrip("Cat One", "17:30");
 			Assert.NotEqual(0, BookingRow("John Smith"));
