@@ -75,11 +75,15 @@ namespace TourClient.Tests
 				return;
 			answered.Add(modal);
 			Dialogs.Add(modal.Text + ": " + Describe(modal));
-			if (answers.Count > 0)
-				answers.Dequeue()(modal);
-			else
+			try
 			{
-				Dialogs[Dialogs.Count - 1] = "UNANSWERED " + Dialogs[Dialogs.Count - 1];
+				if (answers.Count == 0)
+					throw new InvalidOperationException("no answer queued");
+				answers.Dequeue()(modal);
+			}
+			catch (Exception ex)
+			{
+				Dialogs[Dialogs.Count - 1] = "UNANSWERED (" + ex.Message + ") " + Dialogs[Dialogs.Count - 1];
 				modal.DialogResult = DialogResult.Cancel;
 			}
 		}
