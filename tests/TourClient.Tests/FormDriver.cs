@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -28,6 +29,19 @@ namespace TourClient.Tests
 		readonly HashSet<Form> answered = new HashSet<Form>();
 		readonly System.Windows.Forms.Timer watcher = new System.Windows.Forms.Timer();
 
+		[DllImport("__Internal")]
+		static extern int mono_runtime_set_main_args(int argc, string[] argv);
+
+		/// <summary>
+		/// The program reads its files from Application.StartupPath, the folder of the process's
+		/// first argument; in the test runner that is the runner's own folder. Name the program
+		/// beside the tests instead, as Mono does when it starts TourClient.exe.
+		/// </summary>
+		static FormDriver()
+		{
+			mono_runtime_set_main_args(1, new[] { Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TourClient.exe") });
+		}
+
 		public FormDriver()
 		{
 			watcher.Interval = 50;
@@ -39,7 +53,8 @@ namespace TourClient.Tests
 		public FormDriver Start()
 		{
 			Form = new Form1();
-			Form.Show();
+			try { Form.Show(); }
+			catch (Exception e) { throw new Exception("dialogs: " + string.Join(" / ", Dialogs), e); }
 			Pump(200);
 			return this;
 		}
@@ -70,6 +85,8 @@ namespace TourClient.Tests
 
 		void Watch(object sender, EventArgs e)
 		{
+			// frmLogin is shown again after a failed attempt: a hidden form may be answered anew.
+			answered.RemoveWhere(f => f.IsDisposed || !f.Visible);
 			Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !answered.Contains(f));
 			if (modal == null)
 				return;
