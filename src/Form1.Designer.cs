@@ -935,6 +935,7 @@ namespace TourClient
 			// monthCalendar1
 			// 
 			this.monthCalendar1.AllowDrop = true;
+			this.monthCalendar1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8F);
 			this.monthCalendar1.Location = new System.Drawing.Point(8, 8);
 			this.monthCalendar1.MaxSelectionCount = 1;
 			this.monthCalendar1.Name = "monthCalendar1";
@@ -1801,7 +1802,6 @@ namespace TourClient
 			// 
 			// Form1
 			// 
-			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(1000, 673);
 			this.Controls.Add(this.progressBar1);
 			this.Controls.Add(this.tabControl1);

@@ -82,7 +82,6 @@ namespace TourClient
 			// frmAbout
 			// 
 			this.AcceptButton = this.btnOK;
-			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.CancelButton = this.btnOK;
 			this.ClientSize = new System.Drawing.Size(296, 116);
 			this.Controls.Add(this.btnOK);

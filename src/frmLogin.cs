@@ -123,7 +123,6 @@ namespace TourClient
 			// frmLogin
 			// 
 			this.AcceptButton = this.btnOK;
-			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.CancelButton = this.btnCancel;
 			this.ClientSize = new System.Drawing.Size(274, 126);
 			this.Controls.Add(this.btnCancel);

@@ -101,7 +101,6 @@ namespace TourClient
 			// frmMessages
 			// 
 			this.AcceptButton = this.btnOK;
-			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.CancelButton = this.btnOK;
 			this.ClientSize = new System.Drawing.Size(472, 264);
 			this.Controls.Add(this.btnOK);
