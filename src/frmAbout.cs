@@ -67,7 +67,7 @@ namespace TourClient
 			// 
 			this.lblVersion.Location = new System.Drawing.Point(16, 48);
 			this.lblVersion.Name = "lblVersion";
-			this.lblVersion.Size = new System.Drawing.Size(264, 20);
+			this.lblVersion.Size = new System.Drawing.Size(264, 32);
 			this.lblVersion.TabIndex = 1;
 			// 
 			// btnOK
@@ -92,7 +92,7 @@ namespace TourClient
 			this.MinimizeBox = false;
 			this.Name = "frmAbout";
 			this.ShowInTaskbar = false;
-			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "About Tour Manager";
 			this.ResumeLayout(false);
 
