@@ -28,6 +28,16 @@ namespace TourClient.Tests
 		readonly HashSet<Form> answered = new HashSet<Form>();
 		readonly System.Windows.Forms.Timer watcher = new System.Windows.Forms.Timer();
 
+		// The program finds its files in Application.StartupPath, the folder of the first command-line
+		// argument; under the test host that is the host's folder, so it is made the program's own.
+		[System.Runtime.InteropServices.DllImport("__Internal")]
+		static extern int mono_runtime_set_main_args(int argc, string[] argv);
+
+		static FormDriver()
+		{
+			mono_runtime_set_main_args(1, new[] { Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TourClient.exe") });
+		}
+
 		public FormDriver()
 		{
 			watcher.Interval = 50;
@@ -70,6 +80,8 @@ namespace TourClient.Tests
 
 		void Watch(object sender, EventArgs e)
 		{
+			// A dialog shown again (the login after a wrong password) is a new one to answer.
+			answered.RemoveWhere(f => !f.Visible);
 			Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !answered.Contains(f));
 			if (modal == null)
 				return;
