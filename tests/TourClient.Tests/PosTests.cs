@@ -143,7 +143,7 @@ namespace TourClient.Tests
 				foreach (string table in new[] { "TMINVH", "INVHJ", "TMPYMT", "PYMTJ" })
 					Assert.Equal("1", Scalar(Trans, "SELECT COUNT(*) FROM " + table));
 				Assert.Contains("6.34", Printed(since, "Sales Receipt"));
-				Assert.Contains("Name: Smith", Printed(since, "TICKET"));
+				Assert.Matches(@"Name: Smith[\s\S]*SUNA\s+4", Printed(since, "TICKET"));
 				Assert.Equal("2", Scalar(ServiceDb(service), "SELECT STATUS FROM TMBOOK WHERE IDBOOK = 2"));
 
 				Key(d, Keys.F9);
@@ -309,7 +309,7 @@ namespace TourClient.Tests
 			t.BookingID = booking;
 			t.TripID = 2;
 			t.TourTime = "17:30";
-			t.SeatCount = seats;
+			t.SeatCount = 1;
 			t.TourName = "Sunset Cruise";
 			t.PriceCode = "SUNA";
 			t.TourID = "SUNSET";
