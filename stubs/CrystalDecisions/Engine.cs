@@ -14,7 +14,7 @@ using CrystalDecisions.Shared;
 
 namespace CrystalDecisions.CrystalReports.Engine
 {
-	public class ReportDocument : IDisposable
+	public class ReportDocument
 	{
 		private string _fileName;
 		private Database _database = new Database();
@@ -58,11 +58,9 @@ namespace CrystalDecisions.CrystalReports.Engine
 
 		public void ExportToDisk(ExportFormatType formatType, string fileName)
 		{
-			string[] lines = PageLines();
-			if (formatType == ExportFormatType.PortableDocFormat)
-				File.WriteAllBytes(fileName, Pdf(lines));
-			else
-				File.WriteAllLines(fileName, lines);
+			if (formatType != ExportFormatType.PortableDocFormat)
+				throw new NotSupportedException("Only PDF export is available.");
+			File.WriteAllBytes(fileName, Pdf(PageLines()));
 		}
 
 		/// <summary>Prints the report's page to PrintOptions.PrinterName, when startPageN to endPageN
@@ -93,17 +91,6 @@ namespace CrystalDecisions.CrystalReports.Engine
 				}
 			};
 			doc.Print();
-		}
-
-		public void Close()
-		{
-			_fileName = null;
-			_parameters.Clear();
-		}
-
-		public void Dispose()
-		{
-			Close();
 		}
 
 		internal string ReportName
@@ -187,9 +174,6 @@ namespace CrystalDecisions.CrystalReports.Engine
 	{
 		private List<Table> _list = new List<Table>();
 
-		public int Count { get { return _list.Count; } }
-		public Table this[int index] { get { return _list[index]; } }
-
 		internal void Add(Table table)
 		{
 			_list.Add(table);
@@ -208,7 +192,6 @@ namespace CrystalDecisions.CrystalReports.Engine
 		internal Table(string location)
 		{
 			Location = location;
-			_logOnInfo.TableName = location.Substring(location.LastIndexOf('.') + 1);
 		}
 
 		public string Location { get; set; }
@@ -219,7 +202,6 @@ namespace CrystalDecisions.CrystalReports.Engine
 			get
 			{
 				TableLogOnInfo info = new TableLogOnInfo();
-				info.TableName = _logOnInfo.TableName;
 				info.ConnectionInfo = _logOnInfo.ConnectionInfo;
 				return info;
 			}

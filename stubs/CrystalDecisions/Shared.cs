@@ -4,15 +4,12 @@ namespace CrystalDecisions.Shared
 {
 	public enum OpenReportMethod
 	{
-		OpenReportByDefault,
-		OpenReportByTempCopy
+		OpenReportByDefault
 	}
 
 	public enum ExportFormatType
 	{
-		NoFormat,
-		PortableDocFormat,
-		Text
+		PortableDocFormat
 	}
 
 	public class ConnectionInfo
@@ -26,6 +23,5 @@ namespace CrystalDecisions.Shared
 	public class TableLogOnInfo
 	{
 		public ConnectionInfo ConnectionInfo = new ConnectionInfo();
-		public string TableName = "";
 	}
 }

@@ -17,6 +17,7 @@ namespace CrystalDecisions.Windows.Forms
 			_page = new TextBox();
 			_page.Multiline = true;
 			_page.ReadOnly = true;
+			_page.TabStop = false;
 			_page.ScrollBars = ScrollBars.Both;
 			_page.WordWrap = false;
 			_page.BackColor = Color.White;

@@ -95,7 +95,7 @@ namespace Microsoft.ApplicationBlocks.Updater
 						File.Copy(source, Path.Combine(folder, Path.GetFileName(source)), true);
 						bytesDone += new FileInfo(source).Length;
 						if (DownloadProgress != null)
-							DownloadProgress(this, new DownloadProgressEventArgs(manifest, bytesTotal, bytesDone, manifest.Files.Length, i + 1));
+							DownloadProgress(this, new DownloadProgressEventArgs(manifest, bytesTotal, bytesDone));
 					}
 					manifest.Downloaded = true;
 					if (DownloadCompleted != null)

@@ -47,18 +47,14 @@ namespace Microsoft.ApplicationBlocks.Updater
 
 	public class DownloadProgressEventArgs : ManifestEventArgs
 	{
-		public DownloadProgressEventArgs(Manifest manifest, long bytesTotal, long bytesTransferred, int filesTotal, int filesTransferred) : base(manifest)
+		public DownloadProgressEventArgs(Manifest manifest, long bytesTotal, long bytesTransferred) : base(manifest)
 		{
 			BytesTotal = bytesTotal;
 			BytesTransferred = bytesTransferred;
-			FilesTotal = filesTotal;
-			FilesTransferred = filesTransferred;
 		}
 
 		public long BytesTotal { get; private set; }
 		public long BytesTransferred { get; private set; }
-		public int FilesTotal { get; private set; }
-		public int FilesTransferred { get; private set; }
 	}
 
 	public class ActivationCompleteEventArgs : ManifestEventArgs

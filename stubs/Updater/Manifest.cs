@@ -2,7 +2,6 @@
 // Xsd.Manifest is a manifest file as it lies in the updates folder, Manifest the update it offers.
 //
 //   <manifest manifestId="tourclient-2">
-//     <description>Tour Manager 2</description>
 //     <files base="tourclient-2"><file source="TourClient.exe" /></files>
 //   </manifest>
 //
@@ -17,9 +16,6 @@ namespace Microsoft.ApplicationBlocks.Updater.Xsd
 	{
 		[XmlAttribute("manifestId")]
 		public string ManifestId = "";
-
-		[XmlElement("description")]
-		public string Description = "";
 
 		[XmlElement("files")]
 		public ManifestFiles Files = new ManifestFiles();
@@ -54,8 +50,7 @@ namespace Microsoft.ApplicationBlocks.Updater
 			_sourceFolder = sourceFolder;
 		}
 
-		public string ManifestId { get { return _file.ManifestId; } }
-		public string Description { get { return _file.Description; } }
+		internal string ManifestId { get { return _file.ManifestId; } }
 
 		/// <summary>Set to take this update when the updater downloads and activates.</summary>
 		public bool Apply { get; set; }
