@@ -67,7 +67,7 @@ namespace TourClient
 			// 
 			this.lblVersion.Location = new System.Drawing.Point(16, 48);
 			this.lblVersion.Name = "lblVersion";
-			this.lblVersion.Size = new System.Drawing.Size(264, 20);
+			this.lblVersion.Size = new System.Drawing.Size(264, 32);
 			this.lblVersion.TabIndex = 1;
 			// 
 			// btnOK
@@ -82,7 +82,6 @@ namespace TourClient
 			// frmAbout
 			// 
 			this.AcceptButton = this.btnOK;
-			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.CancelButton = this.btnOK;
 			this.ClientSize = new System.Drawing.Size(296, 116);
 			this.Controls.Add(this.btnOK);
@@ -93,7 +92,7 @@ namespace TourClient
 			this.MinimizeBox = false;
 			this.Name = "frmAbout";
 			this.ShowInTaskbar = false;
-			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "About Tour Manager";
 			this.ResumeLayout(false);
 
