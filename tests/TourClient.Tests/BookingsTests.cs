@@ -27,7 +27,7 @@ namespace TourClient.Tests
 
 		public BookingsTests()
 		{
-			using (SqliteConnection c = new SqliteConnection("Data Source=" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tours.mdb")))
+			using (SqliteConnection c = new SqliteConnection("Data Source=" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tours.mdb") + ";Journal Mode=WAL"))
 			{
 				c.Open();
 				day = DateTime.ParseExact(new SqliteCommand("SELECT MIN(TRIPDATE) FROM TMTRIPH", c).ExecuteScalar().ToString(), "yyyyMMdd", null);
