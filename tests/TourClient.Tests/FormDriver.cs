@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Net;
 using System.IO;
 using System.Linq;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -177,26 +177,37 @@ namespace TourClient.Tests
 		}
 
 		/// <summary>
-		/// Starts the web service stand-in, in this process, on the prefix of TourServiceURL over a
-		/// copy of Tours.mdb; disposing it stops it.
+		/// Starts the web service stand-in on the TourServiceURL prefix over a copy of Tours.mdb;
+		/// disposing it stops it.
 		/// </summary>
 		public static IDisposable StartService()
 		{
-			string url = System.Configuration.ConfigurationManager.AppSettings["TourServiceURL"];
-			var service = new Service { Database = Path.Combine(Path.GetTempPath(), "Tours-" + Guid.NewGuid().ToString("N") + ".mdb") };
-			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tours.mdb"), service.Database);
-			service.Listener = TourService.Program.Start(url.Substring(0, url.LastIndexOf('/') + 1), service.Database);
+			string dir = AppDomain.CurrentDomain.BaseDirectory;
+			string db = Path.Combine(Path.GetTempPath(), "Tours-" + Guid.NewGuid().ToString("N") + ".mdb");
+			File.Copy(Path.Combine(dir, "Tours.mdb"), db);
+			Process p = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(dir, "TourService.exe") + "\" http://127.0.0.1:8080/Tours/ \"" + db + "\"") { UseShellExecute = false });
+			var service = new Service { Process = p, Database = db };
+			for (int i = 0; i < 100 && !service.Answers(); i++)
+				Thread.Sleep(100);
 			return service;
 		}
 
 		class Service : IDisposable
 		{
-			public HttpListener Listener;
+			public Process Process;
 			public string Database;
+
+			public bool Answers()
+			{
+				try { using (new TcpClient("127.0.0.1", 8080)) return true; }
+				catch (SocketException) { return false; }
+			}
 
 			public void Dispose()
 			{
-				Listener.Close();
+				if (!Process.HasExited)
+					Process.Kill();
+				Process.WaitForExit(5000);
 				File.Delete(Database);
 			}
 		}
