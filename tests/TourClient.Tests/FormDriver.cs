@@ -183,10 +183,14 @@ namespace TourClient.Tests
 		public static IDisposable StartService()
 		{
 			string dir = AppDomain.CurrentDomain.BaseDirectory;
+			var url = new Uri(System.Configuration.ConfigurationManager.AppSettings["TourServiceURL"]);
+			if (new Service { Port = url.Port }.Answers())
+				throw new InvalidOperationException("Something already listens on " + url.Authority);
 			string db = Path.Combine(Path.GetTempPath(), "Tours-" + Guid.NewGuid().ToString("N") + ".mdb");
 			File.Copy(Path.Combine(dir, "Tours.mdb"), db);
-			Process p = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(dir, "TourService.exe") + "\" http://127.0.0.1:8080/Tours/ \"" + db + "\"") { UseShellExecute = false });
-			var service = new Service { Process = p, Database = db };
+			string prefix = url.GetLeftPart(UriPartial.Authority) + url.AbsolutePath.Substring(0, url.AbsolutePath.LastIndexOf('/') + 1);
+			Process p = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(dir, "TourService.exe") + "\" " + prefix + " \"" + db + "\"") { UseShellExecute = false });
+			var service = new Service { Process = p, Database = db, Port = url.Port };
 			for (int i = 0; i < 100 && !service.Answers(); i++)
 				Thread.Sleep(100);
 			return service;
@@ -196,10 +200,11 @@ namespace TourClient.Tests
 		{
 			public Process Process;
 			public string Database;
+			public int Port;
 
 			public bool Answers()
 			{
-				try { using (new TcpClient("127.0.0.1", 8080)) return true; }
+				try { using (new TcpClient("127.0.0.1", Port)) return true; }
 				catch (SocketException) { return false; }
 			}
 
