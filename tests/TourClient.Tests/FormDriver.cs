@@ -174,6 +174,10 @@ namespace TourClient.Tests
 				Form.Dispose();
 			}
 			watcher.Dispose();
+			// Connections the program leaves open are closed before the next test's sqlite3 runs;
+			// otherwise sqlite3, seeing no other user, removes the WAL files from under them.
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
 		}
 
 		/// <summary>

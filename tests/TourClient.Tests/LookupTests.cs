@@ -106,7 +106,7 @@ namespace TourClient.Tests
 
 		static object Sql(string db, string sql)
 		{
-			using (SqliteConnection c = new SqliteConnection("Data Source=" + db))
+			using (SqliteConnection c = new SqliteConnection("Data Source=" + db + ";Journal Mode=WAL"))
 			{
 				c.Open();
 				using (SqliteCommand cmd = new SqliteCommand(sql, c))

@@ -33,7 +33,7 @@ namespace TourClient.Tests
 		{
 			string dir = AppDomain.CurrentDomain.BaseDirectory;
 			object tripId;
-			using (var db = new SqliteConnection("Data Source=" + Path.Combine(dir, "Tours.mdb")))
+			using (var db = new SqliteConnection("Data Source=" + Path.Combine(dir, "Tours.mdb") + ";Journal Mode=WAL"))
 			{
 				db.Open();
 				tripId = new SqliteCommand("SELECT IDTRIP FROM TMTRIPH WHERE IDEQUIP = 'CAT1' AND TRIPTIME = 9000000 AND TRIPDATE = "

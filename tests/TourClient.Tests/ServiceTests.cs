@@ -62,7 +62,7 @@ namespace TourClient.Tests
 
 		object Sql(string sql)
 		{
-			using (SqliteConnection c = new SqliteConnection("Data Source=" + db))
+			using (SqliteConnection c = new SqliteConnection("Data Source=" + db + ";Journal Mode=WAL"))
 			{
 				c.Open();
 				return new SqliteCommand(sql, c).ExecuteScalar();
