@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
-using System.Text;
 using CrystalDecisions.Shared;
 
 namespace CrystalDecisions.CrystalReports.Engine
@@ -56,11 +55,10 @@ namespace CrystalDecisions.CrystalReports.Engine
 			_parameters.Add(new KeyValuePair<string, string>(name, Convert.ToString(val)));
 		}
 
+		/// <summary>Writes the report's page as text, whatever the format asked for.</summary>
 		public void ExportToDisk(ExportFormatType formatType, string fileName)
 		{
-			if (formatType != ExportFormatType.PortableDocFormat)
-				throw new NotSupportedException("Only PDF export is available.");
-			File.WriteAllBytes(fileName, Pdf(PageLines()));
+			File.WriteAllLines(fileName, PageLines());
 		}
 
 		/// <summary>Prints the report's page to PrintOptions.PrinterName, when startPageN to endPageN
@@ -121,34 +119,6 @@ namespace CrystalDecisions.CrystalReports.Engine
 		private static string LocalPath(string filename)
 		{
 			return filename.Replace('\\', Path.DirectorySeparatorChar);
-		}
-
-		/// <summary>A one-page PDF showing the lines in Courier.</summary>
-		private static byte[] Pdf(string[] lines)
-		{
-			StringBuilder text = new StringBuilder("BT /F1 11 Tf 56 780 Td 14 TL");
-			foreach (string line in lines)
-				text.Append(" (" + line.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)") + ") '");
-			text.Append(" ET");
-			string[] objects = {
-				"<< /Type /Catalog /Pages 2 0 R >>",
-				"<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
-				"<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 842] /Resources << /Font << /F1 4 0 R >> >> /Contents 5 0 R >>",
-				"<< /Type /Font /Subtype /Type1 /BaseFont /Courier >>",
-				"<< /Length " + Encoding.ASCII.GetByteCount(text.ToString()) + " >>\nstream\n" + text + "\nendstream" };
-			StringBuilder pdf = new StringBuilder("%PDF-1.4\n");
-			List<int> offsets = new List<int>();
-			for (int i = 0; i < objects.Length; i++)
-			{
-				offsets.Add(pdf.Length);
-				pdf.Append((i + 1) + " 0 obj\n" + objects[i] + "\nendobj\n");
-			}
-			int xref = pdf.Length;
-			pdf.Append("xref\n0 " + (objects.Length + 1) + "\n0000000000 65535 f \n");
-			foreach (int offset in offsets)
-				pdf.Append(offset.ToString("D10") + " 00000 n \n");
-			pdf.Append("trailer\n<< /Size " + (objects.Length + 1) + " /Root 1 0 R >>\nstartxref\n" + xref + "\n%%EOF\n");
-			return Encoding.ASCII.GetBytes(pdf.ToString());
 		}
 	}
 
