@@ -789,7 +789,9 @@ namespace TourClient
 					}
 					else
 					{
-						this.Close();
+						// Closed from the message loop: Mono shows the main window after Form1_Load
+						// even when the form was closed there.
+						this.BeginInvoke(new MethodInvoker(this.Close));
 						break;
 					}
 				}

@@ -91,6 +91,13 @@ namespace C1.Win.C1List
 				}
 		}
 
+		// Mono's combo box hands each key on to its inner text box after the form has previewed
+		// it; the text box's preview would bring the same key to the form a second time.
+		protected override bool ProcessKeyPreview(ref Message m)
+		{
+			return false;
+		}
+
 		protected override void OnDrawItem(DrawItemEventArgs e)
 		{
 			e.DrawBackground();

@@ -41,7 +41,8 @@ namespace TourClient.Tests
 		{
 			using (FormDriver d = Open())
 			{
-				Key(d, Keys.F12);
+				d.Get<C1Combo>("cboCategory").Focus();
+				Press(d, "F12");
 				Assert.Equal("Refund", d.Get<GroupBox>("grpItem").Text);
 				Sell(d, "ADULT", 40m, 1);
 				Assert.Equal("Item", d.Get<GroupBox>("grpItem").Text);
@@ -274,6 +275,13 @@ namespace TourClient.Tests
 		{
 			d.Call("Form1_KeyDown", d.Form, new KeyEventArgs(key));
 			d.Pump(100);
+		}
+
+		// A real key press: xdotool sends it to the window, Mono hands it to the focused control.
+		static void Press(FormDriver d, string key)
+		{
+			Process.Start(new ProcessStartInfo("xdotool", "key --window " + d.Form.Handle + " " + key) { UseShellExecute = false }).WaitForExit();
+			d.Pump(200);
 		}
 
 		static void Choose(FormDriver d, string combo, string code)
