@@ -134,35 +134,23 @@ namespace TourClient
 			this.dsInvoice1 = new TourClient.dsInvoice();
 			this.dsJournal1 = new TourClient.dsJournal();
 			this.daINVH = new System.Data.OleDb.OleDbDataAdapter();
-			this.oleDbSelectCommand1 = new System.Data.OleDb.OleDbCommand();
 			this.oleDbInsertCommand1 = new System.Data.OleDb.OleDbCommand();
 			this.oleDbUpdateCommand1 = new System.Data.OleDb.OleDbCommand();
-			this.oleDbDeleteCommand1 = new System.Data.OleDb.OleDbCommand();
 			this.daINVHJ = new System.Data.OleDb.OleDbDataAdapter();
-			this.oleDbSelectCommand2 = new System.Data.OleDb.OleDbCommand();
 			this.oleDbInsertCommand2 = new System.Data.OleDb.OleDbCommand();
 			this.oleDbUpdateCommand2 = new System.Data.OleDb.OleDbCommand();
-			this.oleDbDeleteCommand2 = new System.Data.OleDb.OleDbCommand();
 			this.daINVD = new System.Data.OleDb.OleDbDataAdapter();
-			this.oleDbSelectCommand3 = new System.Data.OleDb.OleDbCommand();
 			this.oleDbInsertCommand3 = new System.Data.OleDb.OleDbCommand();
 			this.oleDbUpdateCommand3 = new System.Data.OleDb.OleDbCommand();
-			this.oleDbDeleteCommand3 = new System.Data.OleDb.OleDbCommand();
 			this.daPYMT = new System.Data.OleDb.OleDbDataAdapter();
-			this.oleDbSelectCommand4 = new System.Data.OleDb.OleDbCommand();
 			this.oleDbInsertCommand4 = new System.Data.OleDb.OleDbCommand();
 			this.oleDbUpdateCommand4 = new System.Data.OleDb.OleDbCommand();
-			this.oleDbDeleteCommand4 = new System.Data.OleDb.OleDbCommand();
 			this.daINVDJ = new System.Data.OleDb.OleDbDataAdapter();
-			this.oleDbSelectCommand5 = new System.Data.OleDb.OleDbCommand();
 			this.oleDbInsertCommand5 = new System.Data.OleDb.OleDbCommand();
 			this.oleDbUpdateCommand5 = new System.Data.OleDb.OleDbCommand();
-			this.oleDbDeleteCommand5 = new System.Data.OleDb.OleDbCommand();
 			this.daPYMTJ = new System.Data.OleDb.OleDbDataAdapter();
-			this.oleDbSelectCommand6 = new System.Data.OleDb.OleDbCommand();
 			this.oleDbInsertCommand6 = new System.Data.OleDb.OleDbCommand();
 			this.oleDbUpdateCommand6 = new System.Data.OleDb.OleDbCommand();
-			this.oleDbDeleteCommand6 = new System.Data.OleDb.OleDbCommand();
 			this.tabControl1.SuspendLayout();
 			this.tabPOS.SuspendLayout();
 			this.panel2.SuspendLayout();
@@ -1250,17 +1238,10 @@ namespace TourClient
 			// 
 			// daINVH
 			// 
-			this.daINVH.DeleteCommand = this.oleDbDeleteCommand1;
 			this.daINVH.InsertCommand = this.oleDbInsertCommand1;
-			this.daINVH.SelectCommand = this.oleDbSelectCommand1;
 			this.daINVH.TableMappings.AddRange(new System.Data.Common.DataTableMapping[] {
 				new System.Data.Common.DataTableMapping("Table", "TMINVH")});
 			this.daINVH.UpdateCommand = this.oleDbUpdateCommand1;
-			// 
-			// oleDbSelectCommand1
-			// 
-			this.oleDbSelectCommand1.CommandText = "SELECT IDREG, TRANSDATE, TRANSTIME, CODETAXGRP, CODETAX1, CODETAX2, CODETAX3, CODETAX4, CODETAX5, TAXSTTS1, TAXSTTS2, TAXSTTS3, TAXSTTS4, TAXSTTS5, BASETAX1, BASETAX2, BASETAX3, BASETAX4, BASETAX5, AMTTAX1, AMTTAX2, AMTTAX3, AMTTAX4, AMTTAX5, SUBTOTAL, TOTAL, TOTALPAID, USERNAME, LOCATION, TICKCNT FROM TMINVH";
-			this.oleDbSelectCommand1.Connection = this.connTrans;
 			// 
 			// oleDbInsertCommand1
 			// 
@@ -1298,67 +1279,12 @@ namespace TourClient
 				new System.Data.OleDb.OleDbParameter("LOCATION", System.Data.OleDb.OleDbType.VarWChar, 60, "LOCATION"),
 				new System.Data.OleDb.OleDbParameter("TICKCNT", System.Data.OleDb.OleDbType.Integer, 0, "TICKCNT")});
 			// 
-			// oleDbUpdateCommand1
-			// 
-			this.oleDbUpdateCommand1.CommandText = "UPDATE TMINVH SET IDREG = ?, TRANSDATE = ?, TRANSTIME = ?, CODETAXGRP = ?, CODETAX1 = ?, CODETAX2 = ?, CODETAX3 = ?, CODETAX4 = ?, CODETAX5 = ?, TAXSTTS1 = ?, TAXSTTS2 = ?, TAXSTTS3 = ?, TAXSTTS4 = ?, TAXSTTS5 = ?, BASETAX1 = ?, BASETAX2 = ?, BASETAX3 = ?, BASETAX4 = ?, BASETAX5 = ?, AMTTAX1 = ?, AMTTAX2 = ?, AMTTAX3 = ?, AMTTAX4 = ?, AMTTAX5 = ?, SUBTOTAL = ?, TOTAL = ?, TOTALPAID = ?, USERNAME = ?, LOCATION = ?, TICKCNT = ? WHERE (IDREG = ?) AND (TRANSDATE = ?) AND (TRANSTIME = ?)";
-			this.oleDbUpdateCommand1.Connection = this.connTrans;
-			this.oleDbUpdateCommand1.Parameters.AddRange(new System.Data.OleDb.OleDbParameter[] {
-				new System.Data.OleDb.OleDbParameter("IDREG", System.Data.OleDb.OleDbType.VarWChar, 60, "IDREG"),
-				new System.Data.OleDb.OleDbParameter("TRANSDATE", System.Data.OleDb.OleDbType.Decimal, 0, "TRANSDATE"),
-				new System.Data.OleDb.OleDbParameter("TRANSTIME", System.Data.OleDb.OleDbType.Decimal, 0, "TRANSTIME"),
-				new System.Data.OleDb.OleDbParameter("CODETAXGRP", System.Data.OleDb.OleDbType.VarWChar, 60, "CODETAXGRP"),
-				new System.Data.OleDb.OleDbParameter("CODETAX1", System.Data.OleDb.OleDbType.VarWChar, 60, "CODETAX1"),
-				new System.Data.OleDb.OleDbParameter("CODETAX2", System.Data.OleDb.OleDbType.VarWChar, 60, "CODETAX2"),
-				new System.Data.OleDb.OleDbParameter("CODETAX3", System.Data.OleDb.OleDbType.VarWChar, 60, "CODETAX3"),
-				new System.Data.OleDb.OleDbParameter("CODETAX4", System.Data.OleDb.OleDbType.VarWChar, 60, "CODETAX4"),
-				new System.Data.OleDb.OleDbParameter("CODETAX5", System.Data.OleDb.OleDbType.VarWChar, 60, "CODETAX5"),
-				new System.Data.OleDb.OleDbParameter("TAXSTTS1", System.Data.OleDb.OleDbType.SmallInt, 0, "TAXSTTS1"),
-				new System.Data.OleDb.OleDbParameter("TAXSTTS2", System.Data.OleDb.OleDbType.SmallInt, 0, "TAXSTTS2"),
-				new System.Data.OleDb.OleDbParameter("TAXSTTS3", System.Data.OleDb.OleDbType.SmallInt, 0, "TAXSTTS3"),
-				new System.Data.OleDb.OleDbParameter("TAXSTTS4", System.Data.OleDb.OleDbType.SmallInt, 0, "TAXSTTS4"),
-				new System.Data.OleDb.OleDbParameter("TAXSTTS5", System.Data.OleDb.OleDbType.SmallInt, 0, "TAXSTTS5"),
-				new System.Data.OleDb.OleDbParameter("BASETAX1", System.Data.OleDb.OleDbType.Decimal, 0, "BASETAX1"),
-				new System.Data.OleDb.OleDbParameter("BASETAX2", System.Data.OleDb.OleDbType.Decimal, 0, "BASETAX2"),
-				new System.Data.OleDb.OleDbParameter("BASETAX3", System.Data.OleDb.OleDbType.Decimal, 0, "BASETAX3"),
-				new System.Data.OleDb.OleDbParameter("BASETAX4", System.Data.OleDb.OleDbType.Decimal, 0, "BASETAX4"),
-				new System.Data.OleDb.OleDbParameter("BASETAX5", System.Data.OleDb.OleDbType.Decimal, 0, "BASETAX5"),
-				new System.Data.OleDb.OleDbParameter("AMTTAX1", System.Data.OleDb.OleDbType.Decimal, 0, "AMTTAX1"),
-				new System.Data.OleDb.OleDbParameter("AMTTAX2", System.Data.OleDb.OleDbType.Decimal, 0, "AMTTAX2"),
-				new System.Data.OleDb.OleDbParameter("AMTTAX3", System.Data.OleDb.OleDbType.Decimal, 0, "AMTTAX3"),
-				new System.Data.OleDb.OleDbParameter("AMTTAX4", System.Data.OleDb.OleDbType.Decimal, 0, "AMTTAX4"),
-				new System.Data.OleDb.OleDbParameter("AMTTAX5", System.Data.OleDb.OleDbType.Decimal, 0, "AMTTAX5"),
-				new System.Data.OleDb.OleDbParameter("SUBTOTAL", System.Data.OleDb.OleDbType.Decimal, 0, "SUBTOTAL"),
-				new System.Data.OleDb.OleDbParameter("TOTAL", System.Data.OleDb.OleDbType.Decimal, 0, "TOTAL"),
-				new System.Data.OleDb.OleDbParameter("TOTALPAID", System.Data.OleDb.OleDbType.Decimal, 0, "TOTALPAID"),
-				new System.Data.OleDb.OleDbParameter("USERNAME", System.Data.OleDb.OleDbType.VarWChar, 60, "USERNAME"),
-				new System.Data.OleDb.OleDbParameter("LOCATION", System.Data.OleDb.OleDbType.VarWChar, 60, "LOCATION"),
-				new System.Data.OleDb.OleDbParameter("TICKCNT", System.Data.OleDb.OleDbType.Integer, 0, "TICKCNT"),
-				new System.Data.OleDb.OleDbParameter("Original_IDREG", System.Data.OleDb.OleDbType.VarWChar, 60, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "IDREG", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSDATE", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSDATE", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSTIME", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSTIME", System.Data.DataRowVersion.Original, null)});
-			// 
-			// oleDbDeleteCommand1
-			// 
-			this.oleDbDeleteCommand1.CommandText = "DELETE FROM TMINVH WHERE (IDREG = ?) AND (TRANSDATE = ?) AND (TRANSTIME = ?)";
-			this.oleDbDeleteCommand1.Connection = this.connTrans;
-			this.oleDbDeleteCommand1.Parameters.AddRange(new System.Data.OleDb.OleDbParameter[] {
-				new System.Data.OleDb.OleDbParameter("Original_IDREG", System.Data.OleDb.OleDbType.VarWChar, 60, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "IDREG", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSDATE", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSDATE", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSTIME", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSTIME", System.Data.DataRowVersion.Original, null)});
-			// 
 			// daINVHJ
 			// 
-			this.daINVHJ.DeleteCommand = this.oleDbDeleteCommand2;
 			this.daINVHJ.InsertCommand = this.oleDbInsertCommand2;
-			this.daINVHJ.SelectCommand = this.oleDbSelectCommand2;
 			this.daINVHJ.TableMappings.AddRange(new System.Data.Common.DataTableMapping[] {
 				new System.Data.Common.DataTableMapping("Table", "INVHJ")});
 			this.daINVHJ.UpdateCommand = this.oleDbUpdateCommand2;
-			// 
-			// oleDbSelectCommand2
-			// 
-			this.oleDbSelectCommand2.CommandText = "SELECT IDREG, TRANSDATE, TRANSTIME, CODETAXGRP, CODETAX1, CODETAX2, CODETAX3, CODETAX4, CODETAX5, TAXSTTS1, TAXSTTS2, TAXSTTS3, TAXSTTS4, TAXSTTS5, BASETAX1, BASETAX2, BASETAX3, BASETAX4, BASETAX5, AMTTAX1, AMTTAX2, AMTTAX3, AMTTAX4, AMTTAX5, SUBTOTAL, TOTAL, TOTALPAID, USERNAME, LOCATION, TICKCNT FROM INVHJ";
-			this.oleDbSelectCommand2.Connection = this.connTrans;
 			// 
 			// oleDbInsertCommand2
 			// 
@@ -1396,67 +1322,12 @@ namespace TourClient
 				new System.Data.OleDb.OleDbParameter("LOCATION", System.Data.OleDb.OleDbType.VarWChar, 60, "LOCATION"),
 				new System.Data.OleDb.OleDbParameter("TICKCNT", System.Data.OleDb.OleDbType.Integer, 0, "TICKCNT")});
 			// 
-			// oleDbUpdateCommand2
-			// 
-			this.oleDbUpdateCommand2.CommandText = "UPDATE INVHJ SET IDREG = ?, TRANSDATE = ?, TRANSTIME = ?, CODETAXGRP = ?, CODETAX1 = ?, CODETAX2 = ?, CODETAX3 = ?, CODETAX4 = ?, CODETAX5 = ?, TAXSTTS1 = ?, TAXSTTS2 = ?, TAXSTTS3 = ?, TAXSTTS4 = ?, TAXSTTS5 = ?, BASETAX1 = ?, BASETAX2 = ?, BASETAX3 = ?, BASETAX4 = ?, BASETAX5 = ?, AMTTAX1 = ?, AMTTAX2 = ?, AMTTAX3 = ?, AMTTAX4 = ?, AMTTAX5 = ?, SUBTOTAL = ?, TOTAL = ?, TOTALPAID = ?, USERNAME = ?, LOCATION = ?, TICKCNT = ? WHERE (IDREG = ?) AND (TRANSDATE = ?) AND (TRANSTIME = ?)";
-			this.oleDbUpdateCommand2.Connection = this.connTrans;
-			this.oleDbUpdateCommand2.Parameters.AddRange(new System.Data.OleDb.OleDbParameter[] {
-				new System.Data.OleDb.OleDbParameter("IDREG", System.Data.OleDb.OleDbType.VarWChar, 60, "IDREG"),
-				new System.Data.OleDb.OleDbParameter("TRANSDATE", System.Data.OleDb.OleDbType.Decimal, 0, "TRANSDATE"),
-				new System.Data.OleDb.OleDbParameter("TRANSTIME", System.Data.OleDb.OleDbType.Decimal, 0, "TRANSTIME"),
-				new System.Data.OleDb.OleDbParameter("CODETAXGRP", System.Data.OleDb.OleDbType.VarWChar, 60, "CODETAXGRP"),
-				new System.Data.OleDb.OleDbParameter("CODETAX1", System.Data.OleDb.OleDbType.VarWChar, 60, "CODETAX1"),
-				new System.Data.OleDb.OleDbParameter("CODETAX2", System.Data.OleDb.OleDbType.VarWChar, 60, "CODETAX2"),
-				new System.Data.OleDb.OleDbParameter("CODETAX3", System.Data.OleDb.OleDbType.VarWChar, 60, "CODETAX3"),
-				new System.Data.OleDb.OleDbParameter("CODETAX4", System.Data.OleDb.OleDbType.VarWChar, 60, "CODETAX4"),
-				new System.Data.OleDb.OleDbParameter("CODETAX5", System.Data.OleDb.OleDbType.VarWChar, 60, "CODETAX5"),
-				new System.Data.OleDb.OleDbParameter("TAXSTTS1", System.Data.OleDb.OleDbType.SmallInt, 0, "TAXSTTS1"),
-				new System.Data.OleDb.OleDbParameter("TAXSTTS2", System.Data.OleDb.OleDbType.SmallInt, 0, "TAXSTTS2"),
-				new System.Data.OleDb.OleDbParameter("TAXSTTS3", System.Data.OleDb.OleDbType.SmallInt, 0, "TAXSTTS3"),
-				new System.Data.OleDb.OleDbParameter("TAXSTTS4", System.Data.OleDb.OleDbType.SmallInt, 0, "TAXSTTS4"),
-				new System.Data.OleDb.OleDbParameter("TAXSTTS5", System.Data.OleDb.OleDbType.SmallInt, 0, "TAXSTTS5"),
-				new System.Data.OleDb.OleDbParameter("BASETAX1", System.Data.OleDb.OleDbType.Decimal, 0, "BASETAX1"),
-				new System.Data.OleDb.OleDbParameter("BASETAX2", System.Data.OleDb.OleDbType.Decimal, 0, "BASETAX2"),
-				new System.Data.OleDb.OleDbParameter("BASETAX3", System.Data.OleDb.OleDbType.Decimal, 0, "BASETAX3"),
-				new System.Data.OleDb.OleDbParameter("BASETAX4", System.Data.OleDb.OleDbType.Decimal, 0, "BASETAX4"),
-				new System.Data.OleDb.OleDbParameter("BASETAX5", System.Data.OleDb.OleDbType.Decimal, 0, "BASETAX5"),
-				new System.Data.OleDb.OleDbParameter("AMTTAX1", System.Data.OleDb.OleDbType.Decimal, 0, "AMTTAX1"),
-				new System.Data.OleDb.OleDbParameter("AMTTAX2", System.Data.OleDb.OleDbType.Decimal, 0, "AMTTAX2"),
-				new System.Data.OleDb.OleDbParameter("AMTTAX3", System.Data.OleDb.OleDbType.Decimal, 0, "AMTTAX3"),
-				new System.Data.OleDb.OleDbParameter("AMTTAX4", System.Data.OleDb.OleDbType.Decimal, 0, "AMTTAX4"),
-				new System.Data.OleDb.OleDbParameter("AMTTAX5", System.Data.OleDb.OleDbType.Decimal, 0, "AMTTAX5"),
-				new System.Data.OleDb.OleDbParameter("SUBTOTAL", System.Data.OleDb.OleDbType.Decimal, 0, "SUBTOTAL"),
-				new System.Data.OleDb.OleDbParameter("TOTAL", System.Data.OleDb.OleDbType.Decimal, 0, "TOTAL"),
-				new System.Data.OleDb.OleDbParameter("TOTALPAID", System.Data.OleDb.OleDbType.Decimal, 0, "TOTALPAID"),
-				new System.Data.OleDb.OleDbParameter("USERNAME", System.Data.OleDb.OleDbType.VarWChar, 60, "USERNAME"),
-				new System.Data.OleDb.OleDbParameter("LOCATION", System.Data.OleDb.OleDbType.VarWChar, 60, "LOCATION"),
-				new System.Data.OleDb.OleDbParameter("TICKCNT", System.Data.OleDb.OleDbType.Integer, 0, "TICKCNT"),
-				new System.Data.OleDb.OleDbParameter("Original_IDREG", System.Data.OleDb.OleDbType.VarWChar, 60, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "IDREG", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSDATE", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSDATE", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSTIME", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSTIME", System.Data.DataRowVersion.Original, null)});
-			// 
-			// oleDbDeleteCommand2
-			// 
-			this.oleDbDeleteCommand2.CommandText = "DELETE FROM INVHJ WHERE (IDREG = ?) AND (TRANSDATE = ?) AND (TRANSTIME = ?)";
-			this.oleDbDeleteCommand2.Connection = this.connTrans;
-			this.oleDbDeleteCommand2.Parameters.AddRange(new System.Data.OleDb.OleDbParameter[] {
-				new System.Data.OleDb.OleDbParameter("Original_IDREG", System.Data.OleDb.OleDbType.VarWChar, 60, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "IDREG", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSDATE", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSDATE", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSTIME", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSTIME", System.Data.DataRowVersion.Original, null)});
-			// 
 			// daINVD
 			// 
-			this.daINVD.DeleteCommand = this.oleDbDeleteCommand3;
 			this.daINVD.InsertCommand = this.oleDbInsertCommand3;
-			this.daINVD.SelectCommand = this.oleDbSelectCommand3;
 			this.daINVD.TableMappings.AddRange(new System.Data.Common.DataTableMapping[] {
 				new System.Data.Common.DataTableMapping("Table", "TMINVD")});
 			this.daINVD.UpdateCommand = this.oleDbUpdateCommand3;
-			// 
-			// oleDbSelectCommand3
-			// 
-			this.oleDbSelectCommand3.CommandText = "SELECT IDREG, TRANSDATE, TRANSTIME, LINENO, IDPRCAT, DESCR, PRICE, QTY, BDEPAMT, DISCPER, DISCAMT, TOTAL, TOTTAX, BASETAX1, BASETAX2, BASETAX3, BASETAX4, BASETAX5, TAXSTTS1, TAXSTTS2, TAXSTTS3, TAXSTTS4, TAXSTTS5, SWTAXINCL1, SWTAXINCL2, SWTAXINCL3, SWTAXINCL4, SWTAXINCL5, RATETAX1, RATETAX2, RATETAX3, RATETAX4, RATETAX5, AMTTAX1, AMTTAX2, AMTTAX3, AMTTAX4, AMTTAX5, IDBOOK, TYPE FROM TMINVD";
-			this.oleDbSelectCommand3.Connection = this.connTrans;
 			// 
 			// oleDbInsertCommand3
 			// 
@@ -1504,79 +1375,12 @@ namespace TourClient
 				new System.Data.OleDb.OleDbParameter("IDBOOK", System.Data.OleDb.OleDbType.Integer, 0, "IDBOOK"),
 				new System.Data.OleDb.OleDbParameter("TYPE", System.Data.OleDb.OleDbType.VarWChar, 60, "TYPE")});
 			// 
-			// oleDbUpdateCommand3
-			// 
-			this.oleDbUpdateCommand3.CommandText = "UPDATE TMINVD SET IDREG = ?, TRANSDATE = ?, TRANSTIME = ?, LINENO = ?, IDPRCAT = ?, DESCR = ?, PRICE = ?, QTY = ?, BDEPAMT = ?, DISCPER = ?, DISCAMT = ?, TOTAL = ?, TOTTAX = ?, BASETAX1 = ?, BASETAX2 = ?, BASETAX3 = ?, BASETAX4 = ?, BASETAX5 = ?, TAXSTTS1 = ?, TAXSTTS2 = ?, TAXSTTS3 = ?, TAXSTTS4 = ?, TAXSTTS5 = ?, SWTAXINCL1 = ?, SWTAXINCL2 = ?, SWTAXINCL3 = ?, SWTAXINCL4 = ?, SWTAXINCL5 = ?, RATETAX1 = ?, RATETAX2 = ?, RATETAX3 = ?, RATETAX4 = ?, RATETAX5 = ?, AMTTAX1 = ?, AMTTAX2 = ?, AMTTAX3 = ?, AMTTAX4 = ?, AMTTAX5 = ?, IDBOOK = ?, TYPE = ? WHERE (IDREG = ?) AND (TRANSDATE = ?) AND (TRANSTIME = ?) AND (LINENO = ?)";
-			this.oleDbUpdateCommand3.Connection = this.connTrans;
-			this.oleDbUpdateCommand3.Parameters.AddRange(new System.Data.OleDb.OleDbParameter[] {
-				new System.Data.OleDb.OleDbParameter("IDREG", System.Data.OleDb.OleDbType.VarWChar, 60, "IDREG"),
-				new System.Data.OleDb.OleDbParameter("TRANSDATE", System.Data.OleDb.OleDbType.Decimal, 0, "TRANSDATE"),
-				new System.Data.OleDb.OleDbParameter("TRANSTIME", System.Data.OleDb.OleDbType.Decimal, 0, "TRANSTIME"),
-				new System.Data.OleDb.OleDbParameter("LINENO", System.Data.OleDb.OleDbType.Integer, 0, "LINENO"),
-				new System.Data.OleDb.OleDbParameter("IDPRCAT", System.Data.OleDb.OleDbType.VarWChar, 60, "IDPRCAT"),
-				new System.Data.OleDb.OleDbParameter("DESCR", System.Data.OleDb.OleDbType.VarWChar, 60, "DESCR"),
-				new System.Data.OleDb.OleDbParameter("PRICE", System.Data.OleDb.OleDbType.Decimal, 0, "PRICE"),
-				new System.Data.OleDb.OleDbParameter("QTY", System.Data.OleDb.OleDbType.Integer, 0, "QTY"),
-				new System.Data.OleDb.OleDbParameter("BDEPAMT", System.Data.OleDb.OleDbType.Decimal, 0, "BDEPAMT"),
-				new System.Data.OleDb.OleDbParameter("DISCPER", System.Data.OleDb.OleDbType.Decimal, 0, "DISCPER"),
-				new System.Data.OleDb.OleDbParameter("DISCAMT", System.Data.OleDb.OleDbType.Decimal, 0, "DISCAMT"),
-				new System.Data.OleDb.OleDbParameter("TOTAL", System.Data.OleDb.OleDbType.Decimal, 0, "TOTAL"),
-				new System.Data.OleDb.OleDbParameter("TOTTAX", System.Data.OleDb.OleDbType.Decimal, 0, "TOTTAX"),
-				new System.Data.OleDb.OleDbParameter("BASETAX1", System.Data.OleDb.OleDbType.Decimal, 0, "BASETAX1"),
-				new System.Data.OleDb.OleDbParameter("BASETAX2", System.Data.OleDb.OleDbType.Decimal, 0, "BASETAX2"),
-				new System.Data.OleDb.OleDbParameter("BASETAX3", System.Data.OleDb.OleDbType.Decimal, 0, "BASETAX3"),
-				new System.Data.OleDb.OleDbParameter("BASETAX4", System.Data.OleDb.OleDbType.Decimal, 0, "BASETAX4"),
-				new System.Data.OleDb.OleDbParameter("BASETAX5", System.Data.OleDb.OleDbType.Decimal, 0, "BASETAX5"),
-				new System.Data.OleDb.OleDbParameter("TAXSTTS1", System.Data.OleDb.OleDbType.SmallInt, 0, "TAXSTTS1"),
-				new System.Data.OleDb.OleDbParameter("TAXSTTS2", System.Data.OleDb.OleDbType.SmallInt, 0, "TAXSTTS2"),
-				new System.Data.OleDb.OleDbParameter("TAXSTTS3", System.Data.OleDb.OleDbType.SmallInt, 0, "TAXSTTS3"),
-				new System.Data.OleDb.OleDbParameter("TAXSTTS4", System.Data.OleDb.OleDbType.SmallInt, 0, "TAXSTTS4"),
-				new System.Data.OleDb.OleDbParameter("TAXSTTS5", System.Data.OleDb.OleDbType.SmallInt, 0, "TAXSTTS5"),
-				new System.Data.OleDb.OleDbParameter("SWTAXINCL1", System.Data.OleDb.OleDbType.SmallInt, 0, "SWTAXINCL1"),
-				new System.Data.OleDb.OleDbParameter("SWTAXINCL2", System.Data.OleDb.OleDbType.SmallInt, 0, "SWTAXINCL2"),
-				new System.Data.OleDb.OleDbParameter("SWTAXINCL3", System.Data.OleDb.OleDbType.SmallInt, 0, "SWTAXINCL3"),
-				new System.Data.OleDb.OleDbParameter("SWTAXINCL4", System.Data.OleDb.OleDbType.SmallInt, 0, "SWTAXINCL4"),
-				new System.Data.OleDb.OleDbParameter("SWTAXINCL5", System.Data.OleDb.OleDbType.SmallInt, 0, "SWTAXINCL5"),
-				new System.Data.OleDb.OleDbParameter("RATETAX1", System.Data.OleDb.OleDbType.Decimal, 0, "RATETAX1"),
-				new System.Data.OleDb.OleDbParameter("RATETAX2", System.Data.OleDb.OleDbType.Decimal, 0, "RATETAX2"),
-				new System.Data.OleDb.OleDbParameter("RATETAX3", System.Data.OleDb.OleDbType.Decimal, 0, "RATETAX3"),
-				new System.Data.OleDb.OleDbParameter("RATETAX4", System.Data.OleDb.OleDbType.Decimal, 0, "RATETAX4"),
-				new System.Data.OleDb.OleDbParameter("RATETAX5", System.Data.OleDb.OleDbType.Decimal, 0, "RATETAX5"),
-				new System.Data.OleDb.OleDbParameter("AMTTAX1", System.Data.OleDb.OleDbType.Decimal, 0, "AMTTAX1"),
-				new System.Data.OleDb.OleDbParameter("AMTTAX2", System.Data.OleDb.OleDbType.Decimal, 0, "AMTTAX2"),
-				new System.Data.OleDb.OleDbParameter("AMTTAX3", System.Data.OleDb.OleDbType.Decimal, 0, "AMTTAX3"),
-				new System.Data.OleDb.OleDbParameter("AMTTAX4", System.Data.OleDb.OleDbType.Decimal, 0, "AMTTAX4"),
-				new System.Data.OleDb.OleDbParameter("AMTTAX5", System.Data.OleDb.OleDbType.Decimal, 0, "AMTTAX5"),
-				new System.Data.OleDb.OleDbParameter("IDBOOK", System.Data.OleDb.OleDbType.Integer, 0, "IDBOOK"),
-				new System.Data.OleDb.OleDbParameter("TYPE", System.Data.OleDb.OleDbType.VarWChar, 60, "TYPE"),
-				new System.Data.OleDb.OleDbParameter("Original_IDREG", System.Data.OleDb.OleDbType.VarWChar, 60, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "IDREG", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSDATE", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSDATE", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSTIME", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSTIME", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_LINENO", System.Data.OleDb.OleDbType.Integer, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "LINENO", System.Data.DataRowVersion.Original, null)});
-			// 
-			// oleDbDeleteCommand3
-			// 
-			this.oleDbDeleteCommand3.CommandText = "DELETE FROM TMINVD WHERE (IDREG = ?) AND (TRANSDATE = ?) AND (TRANSTIME = ?) AND (LINENO = ?)";
-			this.oleDbDeleteCommand3.Connection = this.connTrans;
-			this.oleDbDeleteCommand3.Parameters.AddRange(new System.Data.OleDb.OleDbParameter[] {
-				new System.Data.OleDb.OleDbParameter("Original_IDREG", System.Data.OleDb.OleDbType.VarWChar, 60, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "IDREG", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSDATE", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSDATE", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSTIME", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSTIME", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_LINENO", System.Data.OleDb.OleDbType.Integer, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "LINENO", System.Data.DataRowVersion.Original, null)});
-			// 
 			// daPYMT
 			// 
-			this.daPYMT.DeleteCommand = this.oleDbDeleteCommand4;
 			this.daPYMT.InsertCommand = this.oleDbInsertCommand4;
-			this.daPYMT.SelectCommand = this.oleDbSelectCommand4;
 			this.daPYMT.TableMappings.AddRange(new System.Data.Common.DataTableMapping[] {
 				new System.Data.Common.DataTableMapping("Table", "TMPYMT")});
 			this.daPYMT.UpdateCommand = this.oleDbUpdateCommand4;
-			// 
-			// oleDbSelectCommand4
-			// 
-			this.oleDbSelectCommand4.CommandText = "SELECT IDREG, TRANSDATE, TRANSTIME, PYMTNUM, PYMTDATE, IDPYMT, AMOUNT, USERNAME, USAMOUNT FROM TMPYMT";
-			this.oleDbSelectCommand4.Connection = this.connTrans;
 			// 
 			// oleDbInsertCommand4
 			// 
@@ -1593,48 +1397,12 @@ namespace TourClient
 				new System.Data.OleDb.OleDbParameter("USERNAME", System.Data.OleDb.OleDbType.VarWChar, 60, "USERNAME"),
 				new System.Data.OleDb.OleDbParameter("USAMOUNT", System.Data.OleDb.OleDbType.Decimal, 0, "USAMOUNT")});
 			// 
-			// oleDbUpdateCommand4
-			// 
-			this.oleDbUpdateCommand4.CommandText = "UPDATE TMPYMT SET IDREG = ?, TRANSDATE = ?, TRANSTIME = ?, PYMTNUM = ?, PYMTDATE = ?, IDPYMT = ?, AMOUNT = ?, USERNAME = ?, USAMOUNT = ? WHERE (IDREG = ?) AND (TRANSDATE = ?) AND (TRANSTIME = ?) AND (PYMTNUM = ?)";
-			this.oleDbUpdateCommand4.Connection = this.connTrans;
-			this.oleDbUpdateCommand4.Parameters.AddRange(new System.Data.OleDb.OleDbParameter[] {
-				new System.Data.OleDb.OleDbParameter("IDREG", System.Data.OleDb.OleDbType.VarWChar, 60, "IDREG"),
-				new System.Data.OleDb.OleDbParameter("TRANSDATE", System.Data.OleDb.OleDbType.Decimal, 0, "TRANSDATE"),
-				new System.Data.OleDb.OleDbParameter("TRANSTIME", System.Data.OleDb.OleDbType.Decimal, 0, "TRANSTIME"),
-				new System.Data.OleDb.OleDbParameter("PYMTNUM", System.Data.OleDb.OleDbType.Integer, 0, "PYMTNUM"),
-				new System.Data.OleDb.OleDbParameter("PYMTDATE", System.Data.OleDb.OleDbType.Decimal, 0, "PYMTDATE"),
-				new System.Data.OleDb.OleDbParameter("IDPYMT", System.Data.OleDb.OleDbType.VarWChar, 60, "IDPYMT"),
-				new System.Data.OleDb.OleDbParameter("AMOUNT", System.Data.OleDb.OleDbType.Decimal, 0, "AMOUNT"),
-				new System.Data.OleDb.OleDbParameter("USERNAME", System.Data.OleDb.OleDbType.VarWChar, 60, "USERNAME"),
-				new System.Data.OleDb.OleDbParameter("USAMOUNT", System.Data.OleDb.OleDbType.Decimal, 0, "USAMOUNT"),
-				new System.Data.OleDb.OleDbParameter("Original_IDREG", System.Data.OleDb.OleDbType.VarWChar, 60, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "IDREG", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSDATE", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSDATE", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSTIME", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSTIME", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_PYMTNUM", System.Data.OleDb.OleDbType.Integer, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "PYMTNUM", System.Data.DataRowVersion.Original, null)});
-			// 
-			// oleDbDeleteCommand4
-			// 
-			this.oleDbDeleteCommand4.CommandText = "DELETE FROM TMPYMT WHERE (IDREG = ?) AND (TRANSDATE = ?) AND (TRANSTIME = ?) AND (PYMTNUM = ?)";
-			this.oleDbDeleteCommand4.Connection = this.connTrans;
-			this.oleDbDeleteCommand4.Parameters.AddRange(new System.Data.OleDb.OleDbParameter[] {
-				new System.Data.OleDb.OleDbParameter("Original_IDREG", System.Data.OleDb.OleDbType.VarWChar, 60, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "IDREG", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSDATE", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSDATE", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSTIME", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSTIME", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_PYMTNUM", System.Data.OleDb.OleDbType.Integer, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "PYMTNUM", System.Data.DataRowVersion.Original, null)});
-			// 
 			// daINVDJ
 			// 
-			this.daINVDJ.DeleteCommand = this.oleDbDeleteCommand5;
 			this.daINVDJ.InsertCommand = this.oleDbInsertCommand5;
-			this.daINVDJ.SelectCommand = this.oleDbSelectCommand5;
 			this.daINVDJ.TableMappings.AddRange(new System.Data.Common.DataTableMapping[] {
 				new System.Data.Common.DataTableMapping("Table", "INVDJ")});
 			this.daINVDJ.UpdateCommand = this.oleDbUpdateCommand5;
-			// 
-			// oleDbSelectCommand5
-			// 
-			this.oleDbSelectCommand5.CommandText = "SELECT IDREG, TRANSDATE, TRANSTIME, LINENO, IDPRCAT, DESCR, PRICE, QTY, BDEPAMT, DISCPER, DISCAMT, TOTAL, TOTTAX, BASETAX1, BASETAX2, BASETAX3, BASETAX4, BASETAX5, TAXSTTS1, TAXSTTS2, TAXSTTS3, TAXSTTS4, TAXSTTS5, SWTAXINCL1, SWTAXINCL2, SWTAXINCL3, SWTAXINCL4, SWTAXINCL5, RATETAX1, RATETAX2, RATETAX3, RATETAX4, RATETAX5, AMTTAX1, AMTTAX2, AMTTAX3, AMTTAX4, AMTTAX5, IDBOOK, TYPE FROM INVDJ";
-			this.oleDbSelectCommand5.Connection = this.connTrans;
 			// 
 			// oleDbInsertCommand5
 			// 
@@ -1682,79 +1450,12 @@ namespace TourClient
 				new System.Data.OleDb.OleDbParameter("IDBOOK", System.Data.OleDb.OleDbType.Integer, 0, "IDBOOK"),
 				new System.Data.OleDb.OleDbParameter("TYPE", System.Data.OleDb.OleDbType.VarWChar, 60, "TYPE")});
 			// 
-			// oleDbUpdateCommand5
-			// 
-			this.oleDbUpdateCommand5.CommandText = "UPDATE INVDJ SET IDREG = ?, TRANSDATE = ?, TRANSTIME = ?, LINENO = ?, IDPRCAT = ?, DESCR = ?, PRICE = ?, QTY = ?, BDEPAMT = ?, DISCPER = ?, DISCAMT = ?, TOTAL = ?, TOTTAX = ?, BASETAX1 = ?, BASETAX2 = ?, BASETAX3 = ?, BASETAX4 = ?, BASETAX5 = ?, TAXSTTS1 = ?, TAXSTTS2 = ?, TAXSTTS3 = ?, TAXSTTS4 = ?, TAXSTTS5 = ?, SWTAXINCL1 = ?, SWTAXINCL2 = ?, SWTAXINCL3 = ?, SWTAXINCL4 = ?, SWTAXINCL5 = ?, RATETAX1 = ?, RATETAX2 = ?, RATETAX3 = ?, RATETAX4 = ?, RATETAX5 = ?, AMTTAX1 = ?, AMTTAX2 = ?, AMTTAX3 = ?, AMTTAX4 = ?, AMTTAX5 = ?, IDBOOK = ?, TYPE = ? WHERE (IDREG = ?) AND (TRANSDATE = ?) AND (TRANSTIME = ?) AND (LINENO = ?)";
-			this.oleDbUpdateCommand5.Connection = this.connTrans;
-			this.oleDbUpdateCommand5.Parameters.AddRange(new System.Data.OleDb.OleDbParameter[] {
-				new System.Data.OleDb.OleDbParameter("IDREG", System.Data.OleDb.OleDbType.VarWChar, 60, "IDREG"),
-				new System.Data.OleDb.OleDbParameter("TRANSDATE", System.Data.OleDb.OleDbType.Decimal, 0, "TRANSDATE"),
-				new System.Data.OleDb.OleDbParameter("TRANSTIME", System.Data.OleDb.OleDbType.Decimal, 0, "TRANSTIME"),
-				new System.Data.OleDb.OleDbParameter("LINENO", System.Data.OleDb.OleDbType.Integer, 0, "LINENO"),
-				new System.Data.OleDb.OleDbParameter("IDPRCAT", System.Data.OleDb.OleDbType.VarWChar, 60, "IDPRCAT"),
-				new System.Data.OleDb.OleDbParameter("DESCR", System.Data.OleDb.OleDbType.VarWChar, 60, "DESCR"),
-				new System.Data.OleDb.OleDbParameter("PRICE", System.Data.OleDb.OleDbType.Decimal, 0, "PRICE"),
-				new System.Data.OleDb.OleDbParameter("QTY", System.Data.OleDb.OleDbType.Integer, 0, "QTY"),
-				new System.Data.OleDb.OleDbParameter("BDEPAMT", System.Data.OleDb.OleDbType.Decimal, 0, "BDEPAMT"),
-				new System.Data.OleDb.OleDbParameter("DISCPER", System.Data.OleDb.OleDbType.Decimal, 0, "DISCPER"),
-				new System.Data.OleDb.OleDbParameter("DISCAMT", System.Data.OleDb.OleDbType.Decimal, 0, "DISCAMT"),
-				new System.Data.OleDb.OleDbParameter("TOTAL", System.Data.OleDb.OleDbType.Decimal, 0, "TOTAL"),
-				new System.Data.OleDb.OleDbParameter("TOTTAX", System.Data.OleDb.OleDbType.Decimal, 0, "TOTTAX"),
-				new System.Data.OleDb.OleDbParameter("BASETAX1", System.Data.OleDb.OleDbType.Decimal, 0, "BASETAX1"),
-				new System.Data.OleDb.OleDbParameter("BASETAX2", System.Data.OleDb.OleDbType.Decimal, 0, "BASETAX2"),
-				new System.Data.OleDb.OleDbParameter("BASETAX3", System.Data.OleDb.OleDbType.Decimal, 0, "BASETAX3"),
-				new System.Data.OleDb.OleDbParameter("BASETAX4", System.Data.OleDb.OleDbType.Decimal, 0, "BASETAX4"),
-				new System.Data.OleDb.OleDbParameter("BASETAX5", System.Data.OleDb.OleDbType.Decimal, 0, "BASETAX5"),
-				new System.Data.OleDb.OleDbParameter("TAXSTTS1", System.Data.OleDb.OleDbType.SmallInt, 0, "TAXSTTS1"),
-				new System.Data.OleDb.OleDbParameter("TAXSTTS2", System.Data.OleDb.OleDbType.SmallInt, 0, "TAXSTTS2"),
-				new System.Data.OleDb.OleDbParameter("TAXSTTS3", System.Data.OleDb.OleDbType.SmallInt, 0, "TAXSTTS3"),
-				new System.Data.OleDb.OleDbParameter("TAXSTTS4", System.Data.OleDb.OleDbType.SmallInt, 0, "TAXSTTS4"),
-				new System.Data.OleDb.OleDbParameter("TAXSTTS5", System.Data.OleDb.OleDbType.SmallInt, 0, "TAXSTTS5"),
-				new System.Data.OleDb.OleDbParameter("SWTAXINCL1", System.Data.OleDb.OleDbType.SmallInt, 0, "SWTAXINCL1"),
-				new System.Data.OleDb.OleDbParameter("SWTAXINCL2", System.Data.OleDb.OleDbType.SmallInt, 0, "SWTAXINCL2"),
-				new System.Data.OleDb.OleDbParameter("SWTAXINCL3", System.Data.OleDb.OleDbType.SmallInt, 0, "SWTAXINCL3"),
-				new System.Data.OleDb.OleDbParameter("SWTAXINCL4", System.Data.OleDb.OleDbType.SmallInt, 0, "SWTAXINCL4"),
-				new System.Data.OleDb.OleDbParameter("SWTAXINCL5", System.Data.OleDb.OleDbType.SmallInt, 0, "SWTAXINCL5"),
-				new System.Data.OleDb.OleDbParameter("RATETAX1", System.Data.OleDb.OleDbType.Decimal, 0, "RATETAX1"),
-				new System.Data.OleDb.OleDbParameter("RATETAX2", System.Data.OleDb.OleDbType.Decimal, 0, "RATETAX2"),
-				new System.Data.OleDb.OleDbParameter("RATETAX3", System.Data.OleDb.OleDbType.Decimal, 0, "RATETAX3"),
-				new System.Data.OleDb.OleDbParameter("RATETAX4", System.Data.OleDb.OleDbType.Decimal, 0, "RATETAX4"),
-				new System.Data.OleDb.OleDbParameter("RATETAX5", System.Data.OleDb.OleDbType.Decimal, 0, "RATETAX5"),
-				new System.Data.OleDb.OleDbParameter("AMTTAX1", System.Data.OleDb.OleDbType.Decimal, 0, "AMTTAX1"),
-				new System.Data.OleDb.OleDbParameter("AMTTAX2", System.Data.OleDb.OleDbType.Decimal, 0, "AMTTAX2"),
-				new System.Data.OleDb.OleDbParameter("AMTTAX3", System.Data.OleDb.OleDbType.Decimal, 0, "AMTTAX3"),
-				new System.Data.OleDb.OleDbParameter("AMTTAX4", System.Data.OleDb.OleDbType.Decimal, 0, "AMTTAX4"),
-				new System.Data.OleDb.OleDbParameter("AMTTAX5", System.Data.OleDb.OleDbType.Decimal, 0, "AMTTAX5"),
-				new System.Data.OleDb.OleDbParameter("IDBOOK", System.Data.OleDb.OleDbType.Integer, 0, "IDBOOK"),
-				new System.Data.OleDb.OleDbParameter("TYPE", System.Data.OleDb.OleDbType.VarWChar, 60, "TYPE"),
-				new System.Data.OleDb.OleDbParameter("Original_IDREG", System.Data.OleDb.OleDbType.VarWChar, 60, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "IDREG", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSDATE", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSDATE", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSTIME", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSTIME", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_LINENO", System.Data.OleDb.OleDbType.Integer, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "LINENO", System.Data.DataRowVersion.Original, null)});
-			// 
-			// oleDbDeleteCommand5
-			// 
-			this.oleDbDeleteCommand5.CommandText = "DELETE FROM INVDJ WHERE (IDREG = ?) AND (TRANSDATE = ?) AND (TRANSTIME = ?) AND (LINENO = ?)";
-			this.oleDbDeleteCommand5.Connection = this.connTrans;
-			this.oleDbDeleteCommand5.Parameters.AddRange(new System.Data.OleDb.OleDbParameter[] {
-				new System.Data.OleDb.OleDbParameter("Original_IDREG", System.Data.OleDb.OleDbType.VarWChar, 60, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "IDREG", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSDATE", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSDATE", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSTIME", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSTIME", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_LINENO", System.Data.OleDb.OleDbType.Integer, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "LINENO", System.Data.DataRowVersion.Original, null)});
-			// 
 			// daPYMTJ
 			// 
-			this.daPYMTJ.DeleteCommand = this.oleDbDeleteCommand6;
 			this.daPYMTJ.InsertCommand = this.oleDbInsertCommand6;
-			this.daPYMTJ.SelectCommand = this.oleDbSelectCommand6;
 			this.daPYMTJ.TableMappings.AddRange(new System.Data.Common.DataTableMapping[] {
 				new System.Data.Common.DataTableMapping("Table", "PYMTJ")});
 			this.daPYMTJ.UpdateCommand = this.oleDbUpdateCommand6;
-			// 
-			// oleDbSelectCommand6
-			// 
-			this.oleDbSelectCommand6.CommandText = "SELECT IDREG, TRANSDATE, TRANSTIME, PYMTNUM, PYMTDATE, IDPYMT, AMOUNT, USERNAME, USAMOUNT FROM PYMTJ";
-			this.oleDbSelectCommand6.Connection = this.connTrans;
 			// 
 			// oleDbInsertCommand6
 			// 
@@ -1770,35 +1471,6 @@ namespace TourClient
 				new System.Data.OleDb.OleDbParameter("AMOUNT", System.Data.OleDb.OleDbType.Decimal, 0, "AMOUNT"),
 				new System.Data.OleDb.OleDbParameter("USERNAME", System.Data.OleDb.OleDbType.VarWChar, 60, "USERNAME"),
 				new System.Data.OleDb.OleDbParameter("USAMOUNT", System.Data.OleDb.OleDbType.Decimal, 0, "USAMOUNT")});
-			// 
-			// oleDbUpdateCommand6
-			// 
-			this.oleDbUpdateCommand6.CommandText = "UPDATE PYMTJ SET IDREG = ?, TRANSDATE = ?, TRANSTIME = ?, PYMTNUM = ?, PYMTDATE = ?, IDPYMT = ?, AMOUNT = ?, USERNAME = ?, USAMOUNT = ? WHERE (IDREG = ?) AND (TRANSDATE = ?) AND (TRANSTIME = ?) AND (PYMTNUM = ?)";
-			this.oleDbUpdateCommand6.Connection = this.connTrans;
-			this.oleDbUpdateCommand6.Parameters.AddRange(new System.Data.OleDb.OleDbParameter[] {
-				new System.Data.OleDb.OleDbParameter("IDREG", System.Data.OleDb.OleDbType.VarWChar, 60, "IDREG"),
-				new System.Data.OleDb.OleDbParameter("TRANSDATE", System.Data.OleDb.OleDbType.Decimal, 0, "TRANSDATE"),
-				new System.Data.OleDb.OleDbParameter("TRANSTIME", System.Data.OleDb.OleDbType.Decimal, 0, "TRANSTIME"),
-				new System.Data.OleDb.OleDbParameter("PYMTNUM", System.Data.OleDb.OleDbType.Integer, 0, "PYMTNUM"),
-				new System.Data.OleDb.OleDbParameter("PYMTDATE", System.Data.OleDb.OleDbType.Decimal, 0, "PYMTDATE"),
-				new System.Data.OleDb.OleDbParameter("IDPYMT", System.Data.OleDb.OleDbType.VarWChar, 60, "IDPYMT"),
-				new System.Data.OleDb.OleDbParameter("AMOUNT", System.Data.OleDb.OleDbType.Decimal, 0, "AMOUNT"),
-				new System.Data.OleDb.OleDbParameter("USERNAME", System.Data.OleDb.OleDbType.VarWChar, 60, "USERNAME"),
-				new System.Data.OleDb.OleDbParameter("USAMOUNT", System.Data.OleDb.OleDbType.Decimal, 0, "USAMOUNT"),
-				new System.Data.OleDb.OleDbParameter("Original_IDREG", System.Data.OleDb.OleDbType.VarWChar, 60, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "IDREG", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSDATE", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSDATE", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSTIME", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSTIME", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_PYMTNUM", System.Data.OleDb.OleDbType.Integer, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "PYMTNUM", System.Data.DataRowVersion.Original, null)});
-			// 
-			// oleDbDeleteCommand6
-			// 
-			this.oleDbDeleteCommand6.CommandText = "DELETE FROM PYMTJ WHERE (IDREG = ?) AND (TRANSDATE = ?) AND (TRANSTIME = ?) AND (PYMTNUM = ?)";
-			this.oleDbDeleteCommand6.Connection = this.connTrans;
-			this.oleDbDeleteCommand6.Parameters.AddRange(new System.Data.OleDb.OleDbParameter[] {
-				new System.Data.OleDb.OleDbParameter("Original_IDREG", System.Data.OleDb.OleDbType.VarWChar, 60, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "IDREG", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSDATE", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSDATE", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_TRANSTIME", System.Data.OleDb.OleDbType.Decimal, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "TRANSTIME", System.Data.DataRowVersion.Original, null),
-				new System.Data.OleDb.OleDbParameter("Original_PYMTNUM", System.Data.OleDb.OleDbType.Integer, 0, System.Data.ParameterDirection.Input, false, ((System.Byte)(0)), ((System.Byte)(0)), "PYMTNUM", System.Data.DataRowVersion.Original, null)});
 			// 
 			// Form1
 			// 

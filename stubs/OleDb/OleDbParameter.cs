@@ -39,18 +39,6 @@ namespace System.Data.OleDb
 			SourceColumn = srcColumn;
 		}
 
-		public OleDbParameter(string parameterName, OleDbType dbType, int size, ParameterDirection direction,
-			bool isNullable, byte precision, byte scale, string srcColumn, DataRowVersion srcVersion, object value)
-			: this(parameterName, dbType, size, srcColumn)
-		{
-			Direction = direction;
-			IsNullable = isNullable;
-			Precision = precision;
-			Scale = scale;
-			SourceVersion = srcVersion;
-			this.value = value;
-		}
-
 		public OleDbType OleDbType
 		{
 			get { return oleDbType; }
@@ -87,8 +75,6 @@ namespace System.Data.OleDb
 		public override string SourceColumn { get { return sourceColumn; } set { sourceColumn = value ?? ""; } }
 		public override bool SourceColumnNullMapping { get; set; }
 		public override DataRowVersion SourceVersion { get; set; } = DataRowVersion.Current;
-		public override byte Precision { get; set; }
-		public override byte Scale { get; set; }
 		public override object Value { get { return value; } set { this.value = value; } }
 
 		// The value as SQLite stores it, converted to the parameter's type as the provider does.
