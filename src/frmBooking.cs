@@ -105,11 +105,19 @@ namespace TourClient
 			get { return connectionError; }
 		}
 
-		protected override void Dispose(bool disposing)
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose( bool disposing )
 		{
-			if (disposing && components != null)
-				components.Dispose();
-			base.Dispose(disposing);
+			if( disposing )
+			{
+				if(components != null)
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
 		}
 
 		private TORBERIATourManagerWebServices CreateService()
@@ -437,6 +445,10 @@ namespace TourClient
 		}
 
 		#region Windows Form Designer generated code
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
 		private void InitializeComponent()
 		{
 			this.grpTrip = new System.Windows.Forms.GroupBox();
@@ -753,6 +765,7 @@ namespace TourClient
 			((System.ComponentModel.ISupportInitialize)(this.numSeats)).EndInit();
 			this.ResumeLayout(false);
 			this.PerformLayout();
+
 		}
 		#endregion
 	}

@@ -25,14 +25,26 @@ namespace TourClient
 			get { return txtNotes.Text.Trim(); }
 		}
 
-		protected override void Dispose(bool disposing)
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose( bool disposing )
 		{
-			if (disposing && components != null)
-				components.Dispose();
-			base.Dispose(disposing);
+			if( disposing )
+			{
+				if(components != null)
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
 		}
 
 		#region Windows Form Designer generated code
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
 		private void InitializeComponent()
 		{
 			this.label1 = new System.Windows.Forms.Label();
@@ -95,6 +107,7 @@ namespace TourClient
 			this.Text = "Lock Trip";
 			this.ResumeLayout(false);
 			this.PerformLayout();
+
 		}
 		#endregion
 	}
