@@ -1,4 +1,5 @@
-using System.Collections.Generic;
+using System.Collections;
+using System.Xml.Serialization;
 
 namespace TourData
 {
@@ -20,8 +21,10 @@ namespace TourData
 		public decimal[] TaxAmount = new decimal[5];
 		public string[] TaxCode = new string[5];
 		public short[] TaxClass = new short[5];
-		public List<InvoiceDetail> Details = new List<InvoiceDetail>();
-		public List<InvoicePayment> Payments = new List<InvoicePayment>();
+		[XmlArrayItem(typeof(InvoiceDetail))]
+		public ArrayList Details = new ArrayList();
+		[XmlArrayItem(typeof(InvoicePayment))]
+		public ArrayList Payments = new ArrayList();
 	}
 
 	public class InvoiceDetail
