@@ -36,7 +36,7 @@ namespace TourService
 		/// Listens on the prefix (its host must be 127.0.0.1) and answers each request in turn on a
 		/// background thread, working on the SQLite database at dbPath.
 		/// </summary>
-		public static HttpListener Start(string prefix, string dbPath)
+		static void Start(string prefix, string dbPath)
 		{
 			if (new Uri(prefix).Host != "127.0.0.1")
 				throw new ArgumentException("The stand-in listens on 127.0.0.1 only: " + prefix);
@@ -56,7 +56,6 @@ namespace TourService
 			});
 			loop.IsBackground = true;
 			loop.Start();
-			return listener;
 		}
 
 		static void Handle(HttpListenerContext ctx, Service service)
