@@ -13,12 +13,11 @@ namespace C1.Win.C1FlexGrid
 {
 	public enum SortFlags { Ascending, Descending }
 	public enum TextAlignEnum { GeneralCenter, LeftCenter, CenterCenter, RightCenter }
-	public enum ImageAlignEnum { LeftCenter, CenterCenter, RightCenter }
+	public enum ImageAlignEnum { LeftCenter }
 	// Stack puts the image beside the text, Overlay draws the text over the image.
 	public enum DisplayEnum { Stack, Overlay }
 	public enum SelectionModeEnum { Default, Cell, Row }
 	public enum HitTestTypeEnum { None, Cell, ColumnHeader, RowHeader }
-	public enum AllowDraggingEnum { None, Columns }
 
 	public class HitTestInfo
 	{
@@ -49,7 +48,6 @@ namespace C1.Win.C1FlexGrid
 	public class BeforeMouseDownEventArgs : MouseEventArgs
 	{
 		public BeforeMouseDownEventArgs(MouseEventArgs e) : base(e.Button, e.Clicks, e.X, e.Y, e.Delta) { }
-		public bool Cancel { get; set; }
 	}
 	public delegate void BeforeMouseDownEventHandler(object sender, BeforeMouseDownEventArgs e);
 
@@ -214,8 +212,6 @@ namespace C1.Win.C1FlexGrid
 			rows = new RowCollection(this);
 			SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.Selectable, true);
 			BackColor = SystemColors.Window;
-			AllowEditing = true;
-			AllowDragging = AllowDraggingEnum.Columns;
 			vScroll.Visible = false;
 			hScroll.Visible = false;
 			vScroll.Scroll += delegate { Invalidate(); };
@@ -236,11 +232,8 @@ namespace C1.Win.C1FlexGrid
 		public ColumnCollection Cols { get { return cols; } }
 		public RowCollection Rows { get { return rows; } }
 		public CellStyleCollection Styles { get { return styles; } }
-		public bool AllowEditing { get; set; }
 		// Lets the Delete key remove the current row of the bound table.
 		public bool AllowDelete { get; set; }
-		// Kept for the designer: this grid never lets the user drag its columns.
-		public AllowDraggingEnum AllowDragging { get; set; }
 		public SelectionModeEnum SelectionMode { get; set; }
 		public int Row { get { return row; } }
 		public int Col { get { return col; } }
@@ -642,14 +635,10 @@ namespace C1.Win.C1FlexGrid
 			{
 				int h = Math.Min(img.Height, rc.Height - 2), w = img.Width * h / Math.Max(1, img.Height);
 				int x = rc.X + 1;
-				if (cols[c].ImageAlign == ImageAlignEnum.CenterCenter)
-					x = rc.X + (rc.Width - w) / 2;
-				else if (cols[c].ImageAlign == ImageAlignEnum.RightCenter)
-					x = rc.Right - w - 2;
 				g.DrawImage(img, new Rectangle(x, rc.Y + (rc.Height - h) / 2, w, h));
 				if (!cols[c].ImageAndText)
 					return;
-				if ((style == null || style.Display != DisplayEnum.Overlay) && cols[c].ImageAlign == ImageAlignEnum.LeftCenter)
+				if (style == null || style.Display != DisplayEnum.Overlay)
 					textRect = new Rectangle(x + w + 2, rc.Y, rc.Right - x - w - 4, rc.Height);
 			}
 			object v = GetData(r, c);
@@ -673,11 +662,8 @@ namespace C1.Win.C1FlexGrid
 
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
-			BeforeMouseDownEventArgs be = new BeforeMouseDownEventArgs(e);
 			if (BeforeMouseDown != null)
-				BeforeMouseDown(this, be);
-			if (be.Cancel)
-				return;
+				BeforeMouseDown(this, new BeforeMouseDownEventArgs(e));
 			EndEdit(true);
 			Focus();
 			HitTestInfo hi = HitTest(e.X, e.Y);
@@ -772,7 +758,7 @@ namespace C1.Win.C1FlexGrid
 
 		void StartEdit(string text)
 		{
-			if (!AllowEditing || row < 1 || col < cols.Fixed || col >= cols.Count || !cols[col].AllowEditing || cols[col].DataColumn == null)
+			if (row < 1 || col < cols.Fixed || col >= cols.Count || !cols[col].AllowEditing || cols[col].DataColumn == null)
 				return;
 			ShowCell(row, col);
 			if (editor == null)
