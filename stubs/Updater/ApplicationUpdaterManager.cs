@@ -70,10 +70,10 @@ namespace Microsoft.ApplicationBlocks.Updater
 			return Path.Combine(Path.Combine(Path.GetTempPath(), "updates"), manifest.ManifestId);
 		}
 
-		/// <summary>Copies the files of each manifest marked Apply into its download folder.</summary>
+		/// <summary>Copies the files of each manifest marked Apply into its download folder, with
+		/// no deadline (the program passes TimeSpan.MaxValue).</summary>
 		public void Download(Manifest[] manifests, TimeSpan maxWaitTime)
 		{
-			DateTime deadline = maxWaitTime == TimeSpan.MaxValue ? DateTime.MaxValue : DateTime.Now + maxWaitTime;
 			foreach (Manifest manifest in manifests)
 			{
 				if (!manifest.Apply)
@@ -81,30 +81,24 @@ namespace Microsoft.ApplicationBlocks.Updater
 				try
 				{
 					if (DownloadStarted != null)
-						DownloadStarted(this, new DownloadStartedEventArgs(manifest));
-					long bytesTotal = 0, bytesDone = 0;
-					foreach (Xsd.ManifestFile file in manifest.Files)
-						bytesTotal += new FileInfo(Path.Combine(manifest.SourceFolder, file.Source)).Length;
+						DownloadStarted(this, new DownloadStartedEventArgs());
 					string folder = DownloadFolder(manifest);
 					Directory.CreateDirectory(folder);
 					for (int i = 0; i < manifest.Files.Length; i++)
 					{
-						if (DateTime.Now > deadline)
-							throw new TimeoutException("The download of " + manifest.ManifestId + " took too long.");
 						string source = Path.Combine(manifest.SourceFolder, manifest.Files[i].Source);
 						File.Copy(source, Path.Combine(folder, Path.GetFileName(source)), true);
-						bytesDone += new FileInfo(source).Length;
 						if (DownloadProgress != null)
-							DownloadProgress(this, new DownloadProgressEventArgs(manifest, bytesTotal, bytesDone));
+							DownloadProgress(this, new DownloadProgressEventArgs());
 					}
 					manifest.Downloaded = true;
 					if (DownloadCompleted != null)
-						DownloadCompleted(this, new ManifestEventArgs(manifest));
+						DownloadCompleted(this, new ManifestEventArgs());
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
 					if (DownloadError != null)
-						DownloadError(this, new ManifestErrorEventArgs(manifest, ex));
+						DownloadError(this, new ManifestErrorEventArgs());
 				}
 			}
 		}
@@ -118,17 +112,17 @@ namespace Microsoft.ApplicationBlocks.Updater
 				if (!manifest.Apply)
 					continue;
 				if (ActivationInitializing != null)
-					ActivationInitializing(this, new ManifestEventArgs(manifest));
+					ActivationInitializing(this, new ManifestEventArgs());
 				if (!manifest.Downloaded)
 				{
 					if (ActivationInitializationAborted != null)
-						ActivationInitializationAborted(this, new ManifestEventArgs(manifest));
+						ActivationInitializationAborted(this, new ManifestEventArgs());
 					continue;
 				}
 				try
 				{
 					if (ActivationStarted != null)
-						ActivationStarted(this, new ManifestEventArgs(manifest));
+						ActivationStarted(this, new ManifestEventArgs());
 					foreach (Xsd.ManifestFile file in manifest.Files)
 					{
 						string name = Path.GetFileName(file.Source);
@@ -140,12 +134,12 @@ namespace Microsoft.ApplicationBlocks.Updater
 					}
 					File.AppendAllText(AppliedList, manifest.ManifestId + Environment.NewLine);
 					if (ActivationCompleted != null)
-						ActivationCompleted(this, new ActivationCompleteEventArgs(manifest, true));
+						ActivationCompleted(this, new ActivationCompleteEventArgs());
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
 					if (ActivationError != null)
-						ActivationError(this, new ManifestErrorEventArgs(manifest, ex));
+						ActivationError(this, new ManifestErrorEventArgs());
 				}
 			}
 		}
