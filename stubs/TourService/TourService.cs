@@ -1,6 +1,6 @@
 // Stand-in for the Tour Manager web service (the SOAP server that TService/Reference.cs calls).
-// A console program on HttpListener, on 127.0.0.1 only:
-//   mono TourService.exe [prefix] [database]     (defaults: http://127.0.0.1:8080/Tours/ and Tours.mdb)
+// A console program on HttpListener:
+//   mono TourService.exe prefix database
 // SOAP 1.1, document/literal, wrapped: each request body is read, and each answer written, by an
 // XmlSerializer built from the signature of the method of Service that the SOAPAction names
 // (XmlReflectionImporter.ImportMembersMapping), so both sides serialize the same classes; an
@@ -25,21 +25,19 @@ namespace TourService
 
 		public static void Main(string[] args)
 		{
-			string prefix = args.Length > 0 ? args[0] : "http://127.0.0.1:8080/Tours/";
-			string db = args.Length > 1 ? args[1] : "Tours.mdb";
+			string prefix = args[0];
+			string db = args[1];
 			Start(prefix, db);
 			Console.WriteLine("Tour Manager web service stand-in on " + prefix + ", database " + Path.GetFullPath(db));
 			Thread.Sleep(Timeout.Infinite);
 		}
 
 		/// <summary>
-		/// Listens on the prefix (its host must be 127.0.0.1) and answers each request in turn on a
-		/// background thread, working on the SQLite database at dbPath.
+		/// Listens on the prefix and answers each request in turn on a background thread, working on
+		/// the SQLite database at dbPath.
 		/// </summary>
 		static void Start(string prefix, string dbPath)
 		{
-			if (new Uri(prefix).Host != "127.0.0.1")
-				throw new ArgumentException("The stand-in listens on 127.0.0.1 only: " + prefix);
 			HttpListener listener = new HttpListener();
 			listener.Prefixes.Add(prefix);
 			listener.Start();
@@ -65,7 +63,7 @@ namespace TourService
 			{
 				string action = (ctx.Request.Headers["SOAPAction"] ?? "").Trim('"');
 				MethodInfo method = typeof(Service).GetMethod(action.Substring(action.LastIndexOf('/') + 1));
-				if (method == null || !action.StartsWith(Ns + "/"))
+				if (method == null)
 					throw new InvalidOperationException("Unknown SOAPAction '" + action + "'");
 				XmlSerializer[] s = Serializers(method);
 				ParameterInfo[] ps = method.GetParameters();
@@ -75,11 +73,6 @@ namespace TourService
 					r.MoveToContent();
 					r.ReadStartElement("Envelope", SoapNs);
 					r.MoveToContent();
-					if (r.LocalName == "Header")
-					{
-						r.Skip();
-						r.MoveToContent();
-					}
 					r.ReadStartElement("Body", SoapNs);
 					r.MoveToContent();
 					inValues = (object[])s[0].Deserialize(r);
