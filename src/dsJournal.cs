@@ -8,28 +8,9 @@ namespace TourClient
 	/// </summary>
 	public class dsJournal : DataSet
 	{
-		private DataTable tableINVHJ;
-		private DataTable tableINVDJ;
-		private DataTable tablePYMTJ;
-
 		public dsJournal()
 		{
 			InitClass();
-		}
-
-		public DataTable INVHJ
-		{
-			get { return tableINVHJ; }
-		}
-
-		public DataTable INVDJ
-		{
-			get { return tableINVDJ; }
-		}
-
-		public DataTable PYMTJ
-		{
-			get { return tablePYMTJ; }
 		}
 
 		private void InitClass()
@@ -39,17 +20,16 @@ namespace TourClient
 			// Each journal table has the columns of its invoice table in the same order: rows are
 			// copied by position.
 			dsInvoice invoice = new dsInvoice();
-			tableINVHJ = Journal(invoice.TMINVH, "INVHJ");
-			tableINVDJ = Journal(invoice.TMINVD, "INVDJ");
-			tablePYMTJ = Journal(invoice.TMPYMT, "PYMTJ");
+			Journal(invoice.TMINVH, "INVHJ");
+			Journal(invoice.TMINVD, "INVDJ");
+			Journal(invoice.TMPYMT, "PYMTJ");
 		}
 
-		private DataTable Journal(DataTable source, string name)
+		private void Journal(DataTable source, string name)
 		{
 			DataTable table = source.Clone();
 			table.TableName = name;
 			this.Tables.Add(table);
-			return table;
 		}
 	}
 }
