@@ -14,7 +14,6 @@ namespace TourClient
 	public class formReport : System.Windows.Forms.Form
 	{
 		private CrystalDecisions.Windows.Forms.CrystalReportViewer crystalReportViewer1;
-		private ReportDocument _report;
 
 		/// <summary>
 		/// Required designer variable.
@@ -28,8 +27,7 @@ namespace TourClient
 			//
 			InitializeComponent();
 
-			_report = Report;
-			crystalReportViewer1.ReportSource = _report;
+			crystalReportViewer1.ReportSource = Report;
 		}
 
 		/// <summary>
