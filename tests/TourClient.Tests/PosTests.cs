@@ -148,7 +148,7 @@ namespace TourClient.Tests
 				Assert.Equal("2", Scalar(ServiceDb(service), "SELECT STATUS FROM TMBOOK WHERE IDBOOK = 2"));
 
 				Key(d, Keys.F9);
-				Assert.Contains("6.34", Printed(since, "Reprint"));
+				Assert.Contains("6.34", Printed(since, "Reprint", "Sales Receipt"));
 			}
 		}
 
@@ -342,8 +342,8 @@ namespace TourClient.Tests
 			return Convert.ToDecimal(value).ToString("0.00");
 		}
 
-		/// <summary>The text of the first page printed since then that holds the given text; waits for it.</summary>
-		static string Printed(DateTime since, string text)
+		/// <summary>The text of the first page printed since then that holds the given texts; waits for it.</summary>
+		static string Printed(DateTime since, params string[] texts)
 		{
 			Stopwatch clock = Stopwatch.StartNew();
 			while (clock.ElapsedMilliseconds < 30000)
@@ -354,7 +354,7 @@ namespace TourClient.Tests
 						Process p = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
 						string page = p.StandardOutput.ReadToEnd();
 						p.WaitForExit();
-						if (page.Contains(text))
+						if (texts.All(page.Contains))
 							return page;
 					}
 				System.Threading.Thread.Sleep(500);
