@@ -271,6 +271,27 @@ namespace TourClient.Tests
 			NoUnansweredDialogs();
 		}
 
+		[Fact]
+		public void RecalculateTripTotalCountsTheSeatsAgain()
+		{
+			Point cell = ClickTrip("Cat One", "17:30");
+			using (SqliteConnection c = new SqliteConnection("Data Source=" + Field<string>(service, "Database") + ";Journal Mode=WAL"))
+			{
+				c.Open();
+				SqliteCommand wrong = new SqliteCommand("UPDATE TMTRIPH SET BOOKED = 0 WHERE IDTRIP = @trip", c);
+				wrong.Parameters.AddWithValue("@trip", Trip(cell).TripID);
+				wrong.ExecuteNonQuery();
+			}
+			Pick(day);
+			Assert.Equal(40, Trip(cell).SeatsAvailable);
+
+			ClickTrip("Cat One", "17:30");
+			d.Get<MenuItem>("menuRecalculate").PerformClick();
+
+			Assert.Equal(34, Trip(cell).SeatsAvailable);
+			NoUnansweredDialogs();
+		}
+
 		// What dragging a booking's row header carries, as fgridBookings_BeforeMouseDown starts it.
 		DataObject Dragged(string name)
 		{
