@@ -79,6 +79,7 @@ namespace TourClient
 				log.WriteLine("\n");
 				log.WriteLine("=========================================");
 				log.WriteLine(DateTime.Now.ToShortDateString() + " - " + DateTime.Now.ToShortTimeString());
+				log.WriteLine("Source: " + Source);
 				log.WriteLine(Message);
 				log.WriteLine("=========================================");
 				log.Close();

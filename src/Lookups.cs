@@ -163,6 +163,7 @@ namespace TourClient
 			} 
 			catch 
 			{
+				conn.Close();
 				return "";
 			}
 		}
@@ -186,6 +187,7 @@ namespace TourClient
 			} 
 			catch 
 			{
+				conn.Close();
 				return "";
 			}
 		}

@@ -48,6 +48,7 @@ namespace TourClient
 			
 			this._userID = "";
 			this._companyID = "";
+			this.securityRights = null;
 
 			try
 			{

@@ -108,14 +108,14 @@ namespace GlobalDefines
 		//		HH	= Hour
 		//		mm	= Minutes
 		//		ss	= Seconds
-		//		cc	= Milliseconds
+		//		cc	= Hundredths of a second
 		//
 		{
 			string		time;
 
 			time = dtTime.Hour.ToString().PadLeft(2, '0') + dtTime.Minute.ToString().PadLeft(2, '0')
 						+ dtTime.Second.ToString().PadLeft(2,'0')
-						+ dtTime.Millisecond.ToString().PadLeft(2, '0');
+						+ (dtTime.Millisecond / 10).ToString().PadLeft(2, '0');
 
 			return Convert.ToDecimal(time);
 
@@ -144,13 +144,14 @@ namespace GlobalDefines
 		public static string GetDateTimeStamp()
 		{
 			
-			string stamp = DateTime.Now.Year.ToString();
-			stamp		+= DateTime.Now.Month.ToString().PadLeft(2,'0');
-			stamp		+= DateTime.Now.Day.ToString().PadLeft(2,'0');
+			DateTime now = DateTime.Now;
+			string stamp = now.Year.ToString();
+			stamp		+= now.Month.ToString().PadLeft(2,'0');
+			stamp		+= now.Day.ToString().PadLeft(2,'0');
 			stamp		+= " ";
-			stamp		+= DateTime.Now.Hour.ToString().PadLeft(2,'0');
-			stamp		+= DateTime.Now.Minute.ToString().PadLeft(2,'0');
-			stamp		+= DateTime.Now.Second.ToString().PadLeft(2,'0');
+			stamp		+= now.Hour.ToString().PadLeft(2,'0');
+			stamp		+= now.Minute.ToString().PadLeft(2,'0');
+			stamp		+= now.Second.ToString().PadLeft(2,'0');
 			
 			return stamp;
 		}

@@ -41,6 +41,10 @@ namespace TourClient.Tests
 				Assert.False(clerk.CheckSecurityResource(right));
 				Assert.True(admin.CheckSecurityResource(right));
 			}
+
+			// A failed sign-in on the same object keeps none of the clerk's rights.
+			Assert.False(clerk.Authenticate("", "CLERK", "WRONG"));
+			Assert.False(clerk.CheckSecurityResource("TMDISCNT"));
 		}
 
 		[Fact]
