@@ -35,6 +35,7 @@ namespace TourClient
         private string companyName;
         private string printerName;
         private int pageNumber;
+        private int nextRow;
         private System.Data.OleDb.OleDbConnection conn;
 
 		/// <summary>
@@ -74,6 +75,11 @@ namespace TourClient
 				// The request carries the caller's cookie container, so it runs under the caller's
 				// web session.
 				dsSummary = svc.GetPriceCategorySummary(_params, out ResultErrors);
+				if (ResultErrors != null && ResultErrors.Length > 0)
+				{
+					AppMessages.ShowMessages(ResultErrors);
+					return;
+				}
 
 				doc = new PrintDocument();
 				doc.PrinterSettings.PrinterName = printerName;
@@ -83,6 +89,7 @@ namespace TourClient
 				// Progress is reported on the given status bar panel instead of a print dialog.
 				doc.PrintController = new StatusBarPrintController(sbarPanel);
 
+				nextRow = 0;
 				// With no SUMMARY rows, nothing is printed.
 				if (dsSummary.Tables["SUMMARY"].Rows.Count > 0)
 					doc.Print();
@@ -111,8 +118,8 @@ namespace TourClient
 		}
 
 		/// <summary>
-		/// Called by the PrintDocument object as signal to print another page. The whole summary is printed
-		/// on a single page, so no more pages are requested afterwards.
+		/// Called by the PrintDocument object as signal to print another page. Each page goes on
+		/// from the row where the page before stopped, and asks for another while rows remain.
 		/// </summary>
 		/// <param name="sender">
 		/// The PrintDocument that prints the report.
@@ -133,6 +140,9 @@ namespace TourClient
 			SizeF sizeSample = gph.MeasureString("99,999.00", fontBody);
 			sizePage.Width = gph.VisibleClipBounds.Width;
 			sizePage.Height = gph.VisibleClipBounds.Height;
+			// Mono gives no clip bounds when printing, and draws in points there.
+			if (sizePage.Height == 0)
+				sizePage.Height = ppea.PageBounds.Height * 72 / 100;
 
 			// Decide a shorter width if the page is printed to preview.
 			if (ppea.PageBounds.Width > 800)
@@ -173,10 +183,16 @@ namespace TourClient
             string eqform="";
             string timeform="";
             string timedisplay="";
-			// print a line for each summary row.
-			foreach(DataRow drow in dsSummary.Tables["SUMMARY"].Rows)
+			// print a line for each summary row that fits on the page: a new vessel takes up to
+			// four lines.
+			for (; nextRow < dsSummary.Tables["SUMMARY"].Rows.Count; nextRow++)
 			{
-		
+				DataRow drow = dsSummary.Tables["SUMMARY"].Rows[nextRow];
+				if (posy + sizeSample.Height * 4 > sizePage.Height)
+				{
+					ppea.HasMorePages = true;
+					return;
+				}
                 time = drow["TRIPTIME"].ToString().Trim();
                 timedisplay = GlobalDefines.Defines.FormatAccpacTimeToDisplayTime(time).ToString().Trim();
                 eq = drow["IDEQUIP"].ToString().Trim();

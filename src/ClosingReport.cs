@@ -91,6 +91,11 @@ namespace TourClient
             {
                 _logFile.LogMessage(e1, "ClosingReport.Print");
             }
+            finally
+            {
+                conn.Close();
+                connLookups.Close();
+            }
 		}
 
 		/// <summary>
@@ -186,9 +191,10 @@ namespace TourClient
             while (reader.Read())
             {
                 decimal subt = 0;
-                decimal catgors = Convert.ToDecimal(reader["CATTOTAL"]);
-                decimal discs = Convert.ToDecimal(reader["DISC"]);
-                decimal refs = Convert.ToDecimal(reader["REFTOTAL"]);  
+                // A date with no sales lines gives null sums, which print as zero.
+                decimal catgors = reader["CATTOTAL"] == DBNull.Value ? 0 : Convert.ToDecimal(reader["CATTOTAL"]);
+                decimal discs = reader["DISC"] == DBNull.Value ? 0 : Convert.ToDecimal(reader["DISC"]);
+                decimal refs = reader["REFTOTAL"] == DBNull.Value ? 0 : Convert.ToDecimal(reader["REFTOTAL"]);
                 
                 // CATTOTAL is net of discounts, so adding DISC back gives gross sales. Discounts
                 // are then shown negative. Example: CATTOTAL 500, DISC 50, REFTOTAL -20 prints
@@ -417,6 +423,7 @@ namespace TourClient
             // The trailing "." is printed three lines below the total.
             gph.DrawString(".", fontBody, Brushes.Black, 0, posy);
 
+            reader.Close();
             comm.Dispose();
 
 

@@ -62,6 +62,10 @@ namespace TourClient
 			{
 				throw new Exception("ReadRegisterSettings: " + dbe.Message);
 			}
+			finally
+			{
+				dbConn.Close();
+			}
 		}
 
 		public void SaveRegisterSettings()
@@ -126,6 +130,7 @@ namespace TourClient
 			cmd.ExecuteNonQuery();
 			
 			cmd.Dispose();
+			oleDbConn.Close();
 
 			return nextClose;
 
@@ -149,17 +154,19 @@ namespace TourClient
 			oleDbConn.Open();
 			
 			cmd = new OleDbCommand("SELECT TRANSDATE FROM INVDJ GROUP BY TRANSDATE", oleDbConn);
-			dr = cmd.ExecuteReader();
 
 			int closeID = GetNextClosingID();
 
 			do
 			{
+				// Each pass reads the sales dates again, so an answer of No prints them all again.
+				dr = cmd.ExecuteReader();
 				while (dr.Read())
 				{
 					if (printerName.Trim() != "")
 						closeReport.Print(sbar, printerName, System.Configuration.ConfigurationSettings.AppSettings["CompanyName"], Convert.ToDecimal(dr["TRANSDATE"]),closeID);
 				}
+				dr.Close();
 
 				msgDlgRes = MessageBox.Show("Did the close out report print correctly?",
 										 "Close Register", 
@@ -167,11 +174,16 @@ namespace TourClient
 										 MessageBoxIcon.Warning);
 
 			} while (msgDlgRes == DialogResult.No);
+			oleDbConn.Close();
 
 			if (msgDlgRes == DialogResult.Yes)
 			{
 				this.CreateTransactionFileBackup();
-				this.ClearJournalTables();
+				if (!this.ClearJournalTables())
+				{
+					logFile.LogMessage("Close Register Failed");
+					return false;
+				}
 				logFile.LogMessage("Register Closed Successfully");
 				return true;
 			}
@@ -612,7 +624,8 @@ namespace TourClient
 				if (daysSaved.Days > 7)
 				{
 					File.Delete(errSaveFilePath);
-					File.Copy(errFilePath, errSaveFilePath);
+					if (File.Exists(errFilePath))
+						File.Copy(errFilePath, errSaveFilePath);
 					File.Delete(errFilePath);
 
 					oleDbConn.Open();
@@ -695,13 +708,15 @@ namespace TourClient
 			catch (OleDbException dbe)
 			{
 				AppMessages.ShowMessages(dbe);
-				myTrans.Rollback();
+				if (myTrans != null)
+					myTrans.Rollback();
 				clearOk = false;
 			}
 			catch (Exception ex)
 			{
 				AppMessages.ShowMessages(ex);
-				myTrans.Rollback();
+				if (myTrans != null)
+					myTrans.Rollback();
 				clearOk = false;
 			}
 			finally

@@ -198,6 +198,10 @@ namespace TourClient.Tests
 				DateTime since = DateTime.Now;
 				// The sample trips are on the day the database was made.
 				string day = Scalar(ServiceDb(service), "SELECT TRIPDATE FROM TMTRIPH WHERE IDTRIP = 5");
+				// A child booked on each of 59 more Cat One trips that day: the summary takes two pages.
+				Sql(ServiceDb(service), "WITH RECURSIVE N(I) AS (SELECT 1 UNION ALL SELECT I + 1 FROM N WHERE I < 59) " +
+					"INSERT INTO TMTRIPH (TRIPDATE, TRIPTIME, IDTOUR, IDEQUIP, CAPACITY) SELECT " + day + ", I * 10000, 'SUNSET', 'CAT1', 40 FROM N;" +
+					"INSERT INTO TMBOOK (IDTRIP, TRIPTIME, SEATQTY, IDPRCAT) SELECT IDTRIP, '00:00', 1, 'CHILD' FROM TMTRIPH WHERE TRIPDATE = " + day + " AND TRIPTIME < 1000000");
 				d.Answer(f =>
 				{
 					((DateTimePicker)FormDriver.Field(f, "dtpDate")).Value = DateTime.ParseExact(day, "yyyyMMdd", null);
@@ -206,6 +210,7 @@ namespace TourClient.Tests
 				d.Get<MenuItem>("menuPrintCatSum").PerformClick();
 
 				string page = Printed(since, "Category Summary");
+				Assert.Contains("00:59", page);
 				Assert.Contains("Sub (SUB1)", page);
 				Assert.Matches(@"ADULT\s+18", page);
 			}
@@ -222,10 +227,11 @@ namespace TourClient.Tests
 				Sell(d, "DRINK", 2.50m, 2);
 				Pay(d, "CASH", 10m);
 				Key(d, Keys.F8);
-				d.Answer(DialogResult.Yes).Answer(DialogResult.Yes).Login("ADMIN", "ADMIN");
+				// The first report did not print right: No prints it again.
+				d.Answer(DialogResult.Yes).Answer(DialogResult.No).Answer(DialogResult.Yes).Login("ADMIN", "ADMIN");
 				d.Get<MenuItem>("menuFileCloseRegister").PerformClick();
 
-				Assert.Contains("5.88", Printed(since, "Close Register Report"));
+				Assert.Equal(2, Printed(since, 2, "Close Register Report").Count(page => page.Contains("5.88")));
 				Assert.Single(Directory.GetFiles(Dir, "TDB *.mdb"));
 				foreach (string table in new[] { "INVHJ", "INVDJ", "PYMTJ" })
 					Assert.Equal("0", Scalar(Trans, "SELECT COUNT(*) FROM " + table));
@@ -345,9 +351,17 @@ namespace TourClient.Tests
 		/// <summary>The text of the first page printed since then that holds the given texts; waits for it.</summary>
 		static string Printed(DateTime since, params string[] texts)
 		{
+			return Printed(since, 1, texts).FirstOrDefault() ?? "";
+		}
+
+		/// <summary>The texts of the pages printed since then that hold the given texts; waits for that many.</summary>
+		static string[] Printed(DateTime since, int count, params string[] texts)
+		{
 			Stopwatch clock = Stopwatch.StartNew();
-			while (clock.ElapsedMilliseconds < 30000)
+			var pages = new System.Collections.Generic.List<string>();
+			while (pages.Count < count && clock.ElapsedMilliseconds < 30000)
 			{
+				pages.Clear();
 				if (Directory.Exists(PdfDir))
 					foreach (string pdf in Directory.GetFiles(PdfDir, "*.pdf").Where(f => File.GetLastWriteTime(f) >= since.AddSeconds(-1)))
 					{
@@ -355,11 +369,12 @@ namespace TourClient.Tests
 						string page = p.StandardOutput.ReadToEnd();
 						p.WaitForExit();
 						if (texts.All(page.Contains))
-							return page;
+							pages.Add(page);
 					}
-				System.Threading.Thread.Sleep(500);
+				if (pages.Count < count)
+					System.Threading.Thread.Sleep(500);
 			}
-			return "";
+			return pages.ToArray();
 		}
 
 		static string Trans
