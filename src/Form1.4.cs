@@ -554,11 +554,11 @@ namespace TourClient
                 invh["AMTTAX3"]    = amttax[2];
                 invh["AMTTAX4"]    = amttax[3];
                 invh["AMTTAX5"]    = amttax[4];
-                // The header subtotal, total and paid amount are written as zero regardless of the
-                // line sums computed above.
-                invh["SUBTOTAL"]   = 0;
-                invh["TOTAL"]      = 0;
-                invh["TOTALPAID"]  = 0;
+                // The header carries the sale's subtotal, total and the amount paid against it
+                // (payments less change, or the amount paid out on a refund).
+                invh["SUBTOTAL"]   = currentTrans.SubTotal;
+                invh["TOTAL"]      = currentTrans.Total;
+                invh["TOTALPAID"]  = currentTrans.Total - currentTrans.TotalDue;
                 invh["USERNAME"]   = appSettings.UserName;
                 invh["LOCATION"]   = regSettings.Location;
 

@@ -257,7 +257,7 @@ namespace TourClient
                         if (printerName.Trim() != "")
                         {
                             rcpTransactionReceipt.Password = "YOUR_DB_PASSWORD";
-                            rcpTransactionReceipt.Database = System.Windows.Forms.Application.ExecutablePath + "\\Transactions.mdb"; 
+                            rcpTransactionReceipt.Database = System.Windows.Forms.Application.StartupPath + "\\Transactions.mdb"; 
 
                             rcpTransactionReceipt.Print(panelMessages, printerName,
                                     ConfigurationSettings.AppSettings["CompanyName"],
@@ -379,7 +379,7 @@ namespace TourClient
                         if (printerName.Trim() != "")
                         {
                             rcpTransactionReceipt.Password = "YOUR_DB_PASSWORD";
-                            rcpTransactionReceipt.Database = System.Windows.Forms.Application.ExecutablePath + "\\Transactions.mdb"; 
+                            rcpTransactionReceipt.Database = System.Windows.Forms.Application.StartupPath + "\\Transactions.mdb"; 
 
                             // Printing happens before Commit. If the receipt or vouchers throw,
                             // the catch rolls the invoice back, so a saved invoice always had its
@@ -455,7 +455,7 @@ namespace TourClient
 			Voucher Voucher = new Voucher();
 
 			Voucher.Password = "YOUR_DB_PASSWORD";
-			Voucher.Database = System.Windows.Forms.Application.ExecutablePath + "\\Transactions.mdb"; 
+			Voucher.Database = System.Windows.Forms.Application.StartupPath + "\\Transactions.mdb"; 
 
 			foreach (DataRow row in Trans.TransactionLines) 
 			{

@@ -248,12 +248,12 @@ namespace TourClient
 					e.Cancel = true;
 				}
 				// Ticket and Deposit lines are never removed directly; removing any other line
-				// also removes a Deposit line directly below it.
+				// also removes a Deposit line directly below it, unless the removal was refused.
 				if(fgridReceipt.GetData(e.Row,2).ToString() == "Deposit")
 					e.Cancel = true;
 				else if(fgridReceipt.GetData(e.Row,2).ToString() == "Ticket")
 					e.Cancel = true;
-				else if(fgridReceipt.GetData(e.Row + 1,2).ToString() == "Deposit")
+				else if(!e.Cancel && fgridReceipt.GetData(e.Row + 1,2).ToString() == "Deposit")
 					fgridReceipt.Rows.Remove(e.Row + 1);
 			}
 			catch(Exception)

@@ -101,6 +101,8 @@ namespace TourClient
 					if (iPrice > 0)
 						if (iDiscount > 0)
 							iDiscountPercent = iDiscount / iPrice;
+						else
+							iDiscountPercent = 0;
 				}
 		}
 

@@ -110,6 +110,7 @@ namespace TourClient
                     if (iRow < iRowCount) pdoc.Print();
                 }
             }
+            pdoc.Dispose();
 
         }
         private void OnPrintPage(object sender, PrintPageEventArgs ppea)

@@ -114,6 +114,7 @@ namespace TourClient
 			}
 			catch (OleDbException)
 			{
+				conn.Close ();
 			}
 		}
 
@@ -135,6 +136,8 @@ namespace TourClient
 				taxAuthority [3] = myReader ["AUTHORITY4"].ToString ();
 				taxAuthority [4] = myReader ["AUTHORITY5"].ToString ();
 			}
+			myReader.Close ();
+			conn.Close ();
 		}
 
 		private decimal GetTaxRate (string CatCode)
@@ -155,6 +158,9 @@ namespace TourClient
 				myCommand.Parameters.AddWithValue ("@IDPRCAT", CatCode ?? string.Empty);
 				myCommand.Parameters.AddWithValue ("@CODETAX", taxAuthority [i] ?? string.Empty);
 				
+				// A category with no row for this authority keeps no index from an earlier call.
+				rateIndex [i] = 0;
+				taxIncluded [i] = 0;
 				myReader = myCommand.ExecuteReader ();
 				if (myReader.Read ())
 				{
@@ -174,6 +180,7 @@ namespace TourClient
 			{
 				OleDbCommand myCommand = new OleDbCommand ("SELECT AUTHORITY, TTYPE, BUYERCLASS, ITEMRATE1, ITEMRATE2, ITEMRATE3, ITEMRATE4, ITEMRATE5, ITEMRATE6, ITEMRATE7, ITEMRATE8, ITEMRATE9, ITEMRATE10 FROM TXRATE WHERE AUTHORITY = ? AND TTYPE=1 AND BUYERCLASS = " + taxClass [i].ToString (), conn);
 				myCommand.Parameters.AddWithValue ("@AUTHORITY", taxAuthority [i] ?? string.Empty);
+				taxRates [i] = 0;
 				myReader = myCommand.ExecuteReader ();
 				// A rate index of 0 means the category has no rate for this authority, so that
 				// authority's rate is neither read nor added to the total.

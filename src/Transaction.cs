@@ -35,7 +35,7 @@ namespace TourClient
 			
 		/// <summary>
 		/// Builds a copy of another transaction. Lines.Copy gives a separate DataSet, so later
-		/// edits to either one do not reach the other.
+		/// edits to either one do not reach the other; its table gets this copy's own handlers.
 		/// </summary>
 		public Transaction(Transaction SourceTrans)
 		{
@@ -60,6 +60,9 @@ namespace TourClient
 			transTotalDue = SourceTrans.transTotalDue;
 			userName = SourceTrans.userName;
 			Lines = SourceTrans.Lines.Copy();
+			Lines.Tables["TRANS"].RowChanged +=new DataRowChangeEventHandler(OnRowChanged);
+			Lines.Tables["TRANS"].RowDeleted +=new DataRowChangeEventHandler(Transaction_RowDeleted);
+			Lines.Tables["TRANS"].RowDeleting += new DataRowChangeEventHandler(Transaction_RowDeleting);
 			transTaxes = new Taxes(SourceTrans.transTaxes);
 		}
 
@@ -213,6 +216,7 @@ namespace TourClient
 				authorityTotals[i] = 0;
 			taxTotal = 0;
 			transTotal = 0;
+			transTotalDue = 0;
 			subTotal = 0;
 			transChange = 0;
 			paymentTotal = 0;
@@ -743,11 +747,11 @@ namespace TourClient
 				return false;
 			}
 
-			// A negative total means a refund is being paid out; the payout may not exceed the
+			// A negative total means a refund is being paid out; the payouts may not exceed the
 			// refund amount.
 			if (transTotal < 0)
 			{
-				if (Payment.Price > -transTotal)
+				if (Payment.Price > -transTotalDue)
 				{
 					ValidateMessage = "A refund payment can not be more than the refund amount";
 					return false;

@@ -198,15 +198,13 @@ namespace TourClient
 
 			int charactersFitted, linesFitted;
 
-			// linesFitted is the number of lines the description actually uses, at most 2, and it
-			// moves currentY past them.
+			// linesFitted is the number of lines the description actually uses, at most 2; the
+			// measured height covers them all and moves currentY past them.
 			sizeBody = graph.MeasureString(line, this.fontBody, sizeText, format, out charactersFitted, out linesFitted);
 
 			graph.DrawString(line.Substring(0, charactersFitted), this.fontBody, Brushes.Black, rectText, format);
 			float lineHeight = sizeBody.Height;
-			// sizeBody.Height already covers every fitted line, so multiplying by linesFitted adds
-			// extra space for a two-line description: roughly 4 line heights instead of 2.
-			currentY += sizeBody.Height * linesFitted;
+			currentY += sizeBody.Height;
 
 			line = "Dummy";			
 			sizeBody = graph.MeasureString(line, this.fontBody);

@@ -54,6 +54,11 @@ namespace TourClient.Tests
 				Assert.Equal(-43m, Convert.ToDecimal(Lines(d).Last()["AMOUNT"]));
 				Assert.Equal("0.00", d.Get<Label>("lblTotalDue").Text);
 				Assert.True(d.Get<Button>("btnPost").Enabled);
+
+				// The refund is paid out in full: a further payout is refused.
+				Pay(d, "CASH", 1m);
+				Assert.Contains(d.Dialogs, m => m.Contains("can not be more than the refund amount"));
+				Assert.Equal(2, Lines(d).Count);
 			}
 		}
 
@@ -91,16 +96,17 @@ namespace TourClient.Tests
 		{
 			using (FormDriver d = Open())
 			{
-				Sell(d, "ADULT", 40m, 1);
-				Pay(d, "CASH", 10m);
+				Sell(d, "DRINK", 2.50m, 2);
+				Pay(d, "CASH", 1m);
 				C1FlexGrid grid = d.Get<C1FlexGrid>("fgridReceipt");
 
+				// Refused, the item keeps its deposit line too.
 				grid.Select(1, 3);
 				Delete(grid);
 				Assert.Contains(d.Dialogs, m => m.Contains("All payments must be removed first"));
-				Assert.Equal(2, Lines(d).Count);
+				Assert.Equal(3, Lines(d).Count);
 
-				grid.Select(2, 3);
+				grid.Select(3, 3);
 				Delete(grid);
 				grid.Select(1, 3);
 				Delete(grid);
@@ -121,6 +127,7 @@ namespace TourClient.Tests
 				Key(d, Keys.F7);
 
 				Assert.Empty(Lines(d));
+				Assert.Equal(0m, d.Get<Transaction>("currentTrans").TotalDue);
 				Assert.False(d.Get<Button>("btnCancel").Enabled);
 				Assert.Equal("0", Scalar(ServiceDb(service), "SELECT COUNT(*) FROM TMBOOK WHERE IDBOOK = 3"));
 			}
@@ -143,6 +150,7 @@ namespace TourClient.Tests
 					Assert.Equal("3", Scalar(Trans, "SELECT COUNT(*) FROM " + table));
 				foreach (string table in new[] { "TMINVH", "INVHJ", "TMPYMT", "PYMTJ" })
 					Assert.Equal("1", Scalar(Trans, "SELECT COUNT(*) FROM " + table));
+				Assert.Equal("186.84 200.82 200.82", Scalar(Trans, "SELECT SUBTOTAL || ' ' || TOTAL || ' ' || TOTALPAID FROM TMINVH"));
 				Assert.Contains("6.34", Printed(since, "Sales Receipt"));
 				Assert.Matches(@"Name: Smith[\s\S]*SUNA\s+4", Printed(since, "TICKET"));
 				Assert.Equal("2", Scalar(ServiceDb(service), "SELECT STATUS FROM TMBOOK WHERE IDBOOK = 2"));
