@@ -70,6 +70,11 @@ namespace TourClient
 			catch(Exception)
 			{
 			}			
+			finally
+			{
+				if(ws != null)
+					ws.Dispose();
+			}
 		}
 
 		private void FillTripGrid(DateTime dateScheduleDate, bool ClearTrip)
@@ -561,7 +566,7 @@ namespace TourClient
 
 		private void DeleteBooking(long BookingID, bool DisplayWarning)
 		{
-			TourClient.TService.TORBERIATourManagerWebServices ws = new TourClient.TService.TORBERIATourManagerWebServices();
+			TourClient.TService.TORBERIATourManagerWebServices ws = null;
 
 			if(AppIsOffline(true))
 				return;

@@ -640,7 +640,8 @@ private void updater_ActivationCompleted(object sender, Microsoft.ApplicationBlo
 				}
 				else
                 {
-					if (e.NewValue == CheckState.Unchecked)
+					// With "(All)" already unchecked no nested event comes to reset SkipCheck.
+					if (e.NewValue == CheckState.Unchecked && listFilter.GetItemChecked(0))
 					{
 						SkipCheck = true;
 						listFilter.SetItemCheckState(0,CheckState.Unchecked);

@@ -82,6 +82,7 @@ namespace TourClient
             {
                 cMenuPrivate.Enabled = false;
                 cMenuGetBookings.Enabled = false;
+                cMenuLocked.Enabled = false;
             }
         }
 

@@ -49,8 +49,9 @@ namespace TourClient
 			Locked = false;
 		}  // TripInfo
 		/// <summary>
-		/// Row 0 and column 0 are header cells, so they clear the fields and return false. The time
-		/// comes from column 0 and the equipment from the column caption.
+		/// Row 0 and column 0 are header cells, so they clear the fields and return false. Any other
+		/// cell clears them too before it is read, so a blank cell keeps nothing of the trip before.
+		/// The time comes from column 0 and the equipment from the column caption.
 		/// </summary>
 		public bool GetTripProperties(int Row, int Col)
 		{
@@ -60,6 +61,7 @@ namespace TourClient
 				return false;
 			}
 			
+			Clear();
 			TripRow = Row;
 			TripColumn = Col;
 			Time = grid.GetData(Row,0).ToString();
@@ -111,6 +113,7 @@ namespace TourClient
 			TripColumn = 0;
 			TourID = "";
 			Duration = "";
+			Locked = false;
 		}  //Clear
 	}  //class TripInfo
 }  //namspace TourClient

@@ -367,8 +367,8 @@ namespace TourClient
                     if (checkCharter.Checked)
                     {
                         // An export failure has already been shown to the user and returns false;
-                        // the mail is then still sent with whatever attachments succeeded, even
-                        // none.
+                        // the mail is then still sent with whatever attachments succeeded, but
+                        // not with none.
                         if (GenerateCharterAttachment(ref Report))
                         {
                             // Attachments are read from the temp folder by fixed file name, so a
@@ -388,6 +388,12 @@ namespace TourClient
                             System.Web.Mail.MailAttachment attachment = new System.Web.Mail.MailAttachment(_exportPath + "Invoice.pdf", System.Web.Mail.MailEncoding.UUEncode);
                             mail.Attachments.Add(attachment);
                         }
+                    }
+
+                    if (mail.Attachments.Count == 0)
+                    {
+                        statusPanel1.Text = "";
+                        return;
                     }
 
                     statusPanel1.Text = "Sending Email";
@@ -647,8 +653,8 @@ namespace TourClient
 
         /// <summary>
         /// Controls are disabled for the whole operation so a second click cannot start another
-        /// run; EnableForm runs in finally so they come back even after an exception, which is
-        /// swallowed here.
+        /// run; EnableForm runs in finally so they come back even after an exception, whose
+        /// message is shown here.
         /// </summary>
         private void buttonPrint_Click(object sender, System.EventArgs e)
         {
@@ -667,7 +673,10 @@ namespace TourClient
                 else if (comboDest.SelectedIndex == 2)
                     EmailReports();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, ex.Message);
+            }
             finally
             {
                 EnableForm();
@@ -684,8 +693,8 @@ namespace TourClient
                 try
                 {
                     CrystalDecisions.CrystalReports.Engine.ReportDocument Report = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-                    // The printer name is taken from configuration and set before any report is
-                    // loaded; both reports go to this same printer.
+                    // The printer name is taken from configuration; both reports go to this same
+                    // printer. Loading a report resets it, so each report sets it again once loaded.
                     Report.PrintOptions.PrinterName = System.Configuration.ConfigurationSettings.AppSettings["CharterPrinterName"];
                     if (checkCharter.Checked)
                         PrintCharter(ref Report);
@@ -708,6 +717,7 @@ namespace TourClient
         {
             statusPanel1.Text = "Loading Charter report";
             Report.Load(_reportPath + "Charter.rpt");
+            Report.PrintOptions.PrinterName = System.Configuration.ConfigurationSettings.AppSettings["CharterPrinterName"];
             SetDatabaseInfo(ref Report);
             Report.Refresh();
             SetCharterParameters(ref Report);
@@ -721,6 +731,7 @@ namespace TourClient
         {
             statusPanel1.Text = "Loading Invoice Report";
             Report.Load(_reportPath + "Invoice.rpt");
+            Report.PrintOptions.PrinterName = System.Configuration.ConfigurationSettings.AppSettings["CharterPrinterName"];
             SetDatabaseInfo(ref Report);
             Report.Refresh();
             SetInvoiceParameters(ref Report);

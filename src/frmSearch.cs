@@ -441,7 +441,10 @@ namespace TourClient
 				FilterCriteria.Phone		=	txtPhone.Text;
 			
 				dsResult = myService.Search(FilterCriteria, out strErrors);
-				DisplayResults(ref dsResult);
+				if(strErrors != null && strErrors.Length > 0)
+					AppMessages.ShowMessages(strErrors);
+				else
+					DisplayResults(ref dsResult);
 			}
 			catch(System.Net.WebException webx)
 			{
@@ -545,7 +548,8 @@ namespace TourClient
 			string			TripTime		=   view.SubItems[SUBITEM_TIME].Text;
 			         
 			
-			UpdateBooking(BookingId, TripId, TripTime);
+			if(UpdateBooking(BookingId, TripId, TripTime))
+				Search();
 		}
 		#endregion
 
