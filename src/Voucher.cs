@@ -100,6 +100,7 @@ namespace TourClient
 			// Print blocks until OnPrintPage has run; every field it uses is set above, so keep
 			// those assignments before this call.
 			prndoc.Print();
+			prndoc.Dispose();
 		}
 		/// <summary>
 		/// Draws the whole voucher on one page, top to bottom, advancing currentY by each measured
