@@ -206,10 +206,10 @@ namespace TourClient.Tests
 				DateTime since = DateTime.Now;
 				// The sample trips are on the day the database was made.
 				string day = Scalar(ServiceDb(service), "SELECT TRIPDATE FROM TMTRIPH WHERE IDTRIP = 5");
-				// A child booked on each of 59 more Cat One trips that day: the summary takes two pages.
+				// A child booked on each of 59 more Cat One trips that day: the summary takes more than one page.
 				Sql(ServiceDb(service), "WITH RECURSIVE N(I) AS (SELECT 1 UNION ALL SELECT I + 1 FROM N WHERE I < 59) " +
-					"INSERT INTO TMTRIPH (TRIPDATE, TRIPTIME, IDTOUR, IDEQUIP, CAPACITY) SELECT " + day + ", I * 10000, 'SUNSET', 'CAT1', 40 FROM N;" +
-					"INSERT INTO TMBOOK (IDTRIP, TRIPTIME, SEATQTY, IDPRCAT) SELECT IDTRIP, '00:00', 1, 'CHILD' FROM TMTRIPH WHERE TRIPDATE = " + day + " AND TRIPTIME < 1000000");
+					"INSERT INTO TMTRIPH (TRIPDATE, TRIPTIME, IDTOUR, IDEQUIP, CAPACITY) SELECT (SELECT TRIPDATE FROM TMTRIPH WHERE IDTRIP = 5), I * 10000, 'SUNSET', 'CAT1', 40 FROM N;" +
+					"INSERT INTO TMBOOK (IDTRIP, TRIPTIME, SEATQTY, IDPRCAT) SELECT IDTRIP, '00:00', 1, 'CHILD' FROM TMTRIPH WHERE TRIPTIME < 1000000");
 				d.Answer(f =>
 				{
 					((DateTimePicker)FormDriver.Field(f, "dtpDate")).Value = DateTime.ParseExact(day, "yyyyMMdd", null);
