@@ -89,7 +89,7 @@ namespace TourClient
 			{
 				ws = new TourClient.TService.TORBERIATourManagerWebServices();
 				string filter = BuildTourFilter();
-				statusBar1.Panels[1].Text = "Loading Schedule";
+				statusBar1.Panels[PANEL_PROGRESS].Text = "Loading Schedule";
 
 				ws.Timeout = Convert.ToInt32(ConfigurationSettings.AppSettings["WebCallTimeout"]);
 				ws.Url = ConfigurationSettings.AppSettings["TourServiceURL"];
@@ -140,7 +140,7 @@ namespace TourClient
 				fgridTrips.Redraw = true;
 				if(ws != null)
 					ws.Dispose();
-				statusBar1.Panels[1].Text = "";
+				statusBar1.Panels[PANEL_PROGRESS].Text = "";
 			}
 		}
 
@@ -183,7 +183,7 @@ namespace TourClient
 
 			try
 			{
-				statusBar1.Panels[1].Text = "Loading Bookings";
+				statusBar1.Panels[PANEL_PROGRESS].Text = "Loading Bookings";
 
 				ws = new TourClient.TService.TORBERIATourManagerWebServices();
 				ws.Timeout = Convert.ToInt32(ConfigurationSettings.AppSettings["WebCallTimeout"]);
@@ -307,7 +307,7 @@ namespace TourClient
 			{
 				if(ws != null)
 					ws.Dispose();
-				statusBar1.Panels[1].Text = "";
+				statusBar1.Panels[PANEL_PROGRESS].Text = "";
 			}
 		}
 		
@@ -573,7 +573,7 @@ namespace TourClient
 
 			try
 			{
-				statusBar1.Panels[1].Text = "Deleting Booking";
+				statusBar1.Panels[PANEL_PROGRESS].Text = "Deleting Booking";
 
 				ws = new TourClient.TService.TORBERIATourManagerWebServices();
 				ws.CookieContainer = cookies;
@@ -625,7 +625,7 @@ namespace TourClient
 			{
 				if(ws != null)
 					ws.Dispose();
-				statusBar1.Panels[1].Text = "";
+				statusBar1.Panels[PANEL_PROGRESS].Text = "";
 			}
 		}
 
@@ -926,8 +926,8 @@ namespace TourClient
 
 				if(connStatus == Defines.ConnectionStatus.Online)
 				{
-					statusBar1.Panels[0].Icon = this.iconOnline;
-					statusBar1.Panels[0].Text = "Online";
+					statusBar1.Panels[PANEL_STATUS].Icon = this.iconOnline;
+					statusBar1.Panels[PANEL_STATUS].Text = "Online";
 					this.Text = "Tour Manager [Online] " + ConfigurationSettings.AppSettings["ExtendedCaption"];
 					appSettings.AppStatus = Defines.ConnectionStatus.Online;
 					// The Connect menu item is available only while offline.
@@ -936,8 +936,8 @@ namespace TourClient
 				}
 				else
 				{
-					statusBar1.Panels[0].Icon = iconOffline;
-					statusBar1.Panels[0].Text = "Offline";
+					statusBar1.Panels[PANEL_STATUS].Icon = iconOffline;
+					statusBar1.Panels[PANEL_STATUS].Text = "Offline";
 					this.Text = "Tour Manager [Offline] " + ConfigurationSettings.AppSettings["ExtendedCaption"];
 					appSettings.AppStatus = Defines.ConnectionStatus.Offline;
 					this.mnuFileConnect.Enabled = true;

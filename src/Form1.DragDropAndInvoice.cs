@@ -23,14 +23,14 @@ namespace TourClient
         {
             if(statusBar1.Width > 10)
             {
-                statusBar1.Panels[0].Width = 150;
-                statusBar1.Panels[1].Width = 300;
+                statusBar1.Panels[PANEL_STATUS].Width = 150;
+                statusBar1.Panels[PANEL_PROGRESS].Width = 300;
                 // POSITIONING OF PROGRESSBAR ON MAIN FRAME
                 progressBar1.Top   = statusBar1.Top + 5;
                 // The progress bar sits inside the status bar's second panel. The 147 offset is
                 // paired with the same value in InitializeApplication, so both must change
                 // together.
-                progressBar1.Left  = statusBar1.Panels[0].Width + 147;
+                progressBar1.Left  = statusBar1.Panels[PANEL_STATUS].Width + 147;
             }
         }
 
@@ -225,7 +225,7 @@ namespace TourClient
             TourClient.TService.TORBERIATourManagerWebServices objTourService = new TourClient.TService.TORBERIATourManagerWebServices();
             objTourService.CookieContainer = cookies;
             objTourService.Url             = ConfigurationSettings.AppSettings["TourServiceURL"];
-            statusBar1.Panels[1].Text      = "Moving Booking to new trip...";
+            statusBar1.Panels[PANEL_PROGRESS].Text      = "Moving Booking to new trip...";
 
             try
             {
@@ -290,7 +290,7 @@ namespace TourClient
                 if (objTourService != null)
                     objTourService.Dispose();
                 
-                statusBar1.Panels[1].Text = "";
+                statusBar1.Panels[PANEL_PROGRESS].Text = "";
             }
         }
 
@@ -415,25 +415,25 @@ namespace TourClient
                 //*** INITIALIZE APPLICATION ***
                 this.Cursor = Cursors.AppStarting;
                 // STATUS BAR INITIALIZATION
-                statusBar1.Panels[0].Icon  = iconOnline;
-                statusBar1.Panels[0].Width = 150;
-                statusBar1.Panels[1].Width = 300;
+                statusBar1.Panels[PANEL_STATUS].Icon  = iconOnline;
+                statusBar1.Panels[PANEL_STATUS].Width = 150;
+                statusBar1.Panels[PANEL_PROGRESS].Width = 300;
                 // The message panel takes the remaining width after the fixed-size panels. A
                 // window narrower than 600 makes this negative.
-                statusBar1.Panels[2].Width = statusBar1.Width - 600;
-                statusBar1.Panels[3].Text  = "Version " + Application.ProductVersion;
-                statusBar1.Panels[3].Alignment = HorizontalAlignment.Left;
-                statusBar1.Panels[3].Width = 150;
+                statusBar1.Panels[PANEL_MESSAGES].Width = statusBar1.Width - 600;
+                statusBar1.Panels[PANEL_VERSION].Text  = "Version " + Application.ProductVersion;
+                statusBar1.Panels[PANEL_VERSION].Alignment = HorizontalAlignment.Left;
+                statusBar1.Panels[PANEL_VERSION].Width = 150;
 
                 // POSITIONING OF PROGRESSBAR ON MAIN FRAME
                 progressBar1.Top   = statusBar1.Top + 5;
-                progressBar1.Left  = statusBar1.Panels[0].Width + 147;
+                progressBar1.Left  = statusBar1.Panels[PANEL_STATUS].Width + 147;
                 // The maximum of 10 matches the number of PerformStep calls below. Adding an init
                 // step without raising this value stops the bar at full early.
                 progressBar1.Maximum = 10;
                 progressBar1.Step    = 1;
 
-                statusBar1.Panels[1].Text = "Initializing Application:";
+                statusBar1.Panels[PANEL_PROGRESS].Text = "Initializing Application:";
                 progressBar1.Visible = true;
                 progressBar1.PerformStep();
                 
@@ -481,7 +481,7 @@ namespace TourClient
                 InitTransaction();
                 progressBar1.PerformStep();
 
-                statusBar1.Panels[1].Text = "";
+                statusBar1.Panels[PANEL_PROGRESS].Text = "";
                 progressBar1.Value = 0;
                 progressBar1.Visible = false;
             }

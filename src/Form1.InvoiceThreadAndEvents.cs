@@ -522,7 +522,7 @@ namespace TourClient
 			// Checked before the status text is set, so an offline return leaves the status bar
 			// untouched.
 			if(AppIsOffline(true))  return;
-			statusBar1.Panels[2].Text = "Recalculating trip total...";
+			statusBar1.Panels[PANEL_MESSAGES].Text = "Recalculating trip total...";
 			
 			try
 			{
@@ -549,7 +549,7 @@ namespace TourClient
             {
                 if (recalcSvc != null) recalcSvc.Dispose(); //CleanUp
                 // Cleared on every exit, including errors.
-                statusBar1.Panels[2].Text = "";
+                statusBar1.Panels[PANEL_MESSAGES].Text = "";
             }
 		}  //RecalculateTripTotal
 

@@ -310,7 +310,7 @@ namespace TourClient
                 if (!rptForm.Cancelled)
                 {
                     CatSumReport reportPPosting = new CatSumReport(cookies, printerName, companyName, rptForm.Parameters);
-                    reportPPosting.Print(statusBar1.Panels[2]);
+                    reportPPosting.Print(statusBar1.Panels[PANEL_MESSAGES]);
                 }
 			}
 			else 
@@ -536,7 +536,7 @@ namespace TourClient
                 progressBar1.Visible = true;
                 progressBar1.Step = 1;
                 progressBar1.Maximum = intInvoicesToPost;
-                statusBar1.Panels[1].Text = "Posting Invoices...";
+                statusBar1.Panels[PANEL_PROGRESS].Text = "Posting Invoices...";
 
                 // read all invoices from the transaction DB
                 // and send them to the Tour Data DB
@@ -628,7 +628,7 @@ namespace TourClient
                     dsTours.Dispose();
 
                 progressBar1.Visible = false;
-                statusBar1.Panels[1].Text = "";
+                statusBar1.Panels[PANEL_PROGRESS].Text = "";
 			}
 		}
 

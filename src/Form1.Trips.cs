@@ -678,7 +678,7 @@ private void updater_ActivationCompleted(object sender, Microsoft.ApplicationBlo
 
             
 
-            statusBar1.Panels[1].Text = "Updating Trip Status";
+            statusBar1.Panels[PANEL_PROGRESS].Text = "Updating Trip Status";
             try
             {
                 client = new TourClient.TService.TORBERIATourManagerWebServices();
@@ -756,7 +756,7 @@ private void updater_ActivationCompleted(object sender, Microsoft.ApplicationBlo
 
                 if (client != null)
                     client.Dispose();
-                statusBar1.Panels[1].Text = "";
+                statusBar1.Panels[PANEL_PROGRESS].Text = "";
                 // This runs on success and on failure, so the selection is restored to the trip
                 // cell after a dialog or an error has moved the focus.
                 fgridTrips.Select(tInfo.TripRow, tInfo.TripColumn);
@@ -772,7 +772,7 @@ private void updater_ActivationCompleted(object sender, Microsoft.ApplicationBlo
             if (AppIsOffline(true))
                 return;
 
-            statusBar1.Panels[1].Text = "Updating Private Status";
+            statusBar1.Panels[PANEL_PROGRESS].Text = "Updating Private Status";
 
             // The menu check is flipped before the call, and the new value is what is sent. On
             // failure it stays flipped.
@@ -840,7 +840,7 @@ private void updater_ActivationCompleted(object sender, Microsoft.ApplicationBlo
                 if (client != null)
                     client.Dispose();
 
-                statusBar1.Panels[1].Text = "";
+                statusBar1.Panels[PANEL_PROGRESS].Text = "";
                 fgridTrips.Select(tripInfo.TripRow, tripInfo.TripColumn);
             }
         }
