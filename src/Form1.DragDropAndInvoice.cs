@@ -163,7 +163,7 @@ namespace TourClient
                 // cleared only after the target grid or calendar has handled the drop. The
                 // DragOver and DragDrop handlers rely on a non-null dragSource to accept a drop at
                 // all.
-                DragDropEffects ddfx = fg.DoDragDrop(s, DragDropEffects.Move);
+                fg.DoDragDrop(s, DragDropEffects.Move);
                 dragSource = null;
             }
         }
@@ -785,7 +785,7 @@ namespace TourClient
 
             // Posting is allowed only once the balance is fully settled on a non-zero transaction.
             // The zero-total case is re-enabled at the end of this method.
-            if(((currentTrans.TotalDue == System.Convert.ToDecimal(0)) && (currentTrans.Total != System.Convert.ToDecimal(0))))
+            if(((currentTrans.TotalDue == 0) && (currentTrans.Total != 0)))
             {
                 panelChange.Visible  = true;
                 btnPost.Enabled      = true;

@@ -441,9 +441,7 @@ namespace TourClient
 
 		private void Form1_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			Keys key = e.KeyCode;
-
-			switch(key)
+			switch(e.KeyCode)
 			{
 				case Keys.F1:
 					grpLegend.Visible = false;

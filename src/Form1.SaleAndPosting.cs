@@ -811,7 +811,6 @@ namespace TourClient
         {
             OleDbConnection tpConnection = null;
             OleDbCommand cmd = null;
-            int retcount = 0;
 
             CurrentCnt++;
 
@@ -833,7 +832,7 @@ namespace TourClient
 				cmd.Parameters["@TRANSTIME"].Value = TransTime;
                 cmd.Parameters["@RETRYCNT"].Value = CurrentCnt;
 
-				retcount = cmd.ExecuteNonQuery();
+				cmd.ExecuteNonQuery();
 			}
 			catch (OleDbException ex)
 			{

@@ -32,7 +32,6 @@ namespace TourClient
 			// This runs in a loop until the thread is aborted. The interval setting is read as
 			// minutes, so "5" gives a TimeSpan of 0:05:00.
 			TourClient.TService.TORBERIATourManagerWebServices client=null;
-			bool status=false; 
 			TimeSpan checkInterval=new TimeSpan(0,Convert.ToInt32(ConfigurationSettings.AppSettings["CheckConnectionInterval"]),0) ;
 			
 			try
@@ -49,7 +48,7 @@ namespace TourClient
                         // Any exception from building the client or from the call marks the app
                         // Offline. Only a completed call marks it Online, whatever value is
                         // returned.
-                        status = client.CheckConnection();
+                        client.CheckConnection();
                         ApplyConnectionStatus(GlobalDefines.Defines.ConnectionStatus.Online);
                     }
                     catch (Exception)
@@ -180,7 +179,6 @@ namespace TourClient
             if (data.Trim().Length > 0)
             {
                 TourData.TripInformation tripInfo = new TripInformation();
-                object x = fgridTrips.GetData(iRow, iCol + 1);                
                 GlobalDefines.Defines.DeserializeTripInformation(ref tripInfo, fgridTrips.GetData(iRow, iCol + 1).ToString());
 
                 if (tripInfo.TentativeSeats > 0)
@@ -667,7 +665,6 @@ private void updater_ActivationCompleted(object sender, Microsoft.ApplicationBlo
             TourClient.TService.TORBERIATourManagerWebServices client = null;
             string[] msgListFromServer = null;
             TripInfo tInfo = new TripInfo(ref fgridTrips);
-            object x = fgridTrips.GetData(fgridTrips.Row, fgridTrips.Col + 1);
             TourData.TripInformation tripInfo = new TripInformation();
             GlobalDefines.Defines.DeserializeTripInformation(ref tripInfo, fgridTrips.GetData(fgridTrips.Row, fgridTrips.Col + 1).ToString());
             frmNotes notes = null;

@@ -281,7 +281,7 @@ namespace TourClient {
 				// Any failure above only shows its message and the constructor still returns.
 				// Every step after the one that threw is skipped, so the form can open with null
 				// or unset fields (for example tripInfo or the connection strings).
-				MessageBox.Show(e.Message.ToString());
+				MessageBox.Show(e.Message);
 			}
 		}
 		/// <summary>
