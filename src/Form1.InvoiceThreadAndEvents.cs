@@ -20,7 +20,7 @@ namespace TourClient
 	public partial class Form1 : System.Windows.Forms.Form
 	{
 
-		#region NEW CODE - DECLARATIONS
+		#region Declarations
 		/// <summary>
 		/// Holds one permission flag per guarded action of the main form.
 		/// </summary>
