@@ -262,7 +262,7 @@ namespace TourClient
 			// 
 			this.mnuExit.Index = 8;
 			this.mnuExit.Text = "E&xit";
-			this.mnuExit.Click += new System.EventHandler(this.menuItem3_Click);
+			this.mnuExit.Click += new System.EventHandler(this.mnuExit_Click);
 			// 
 			// menuItem12
 			// 

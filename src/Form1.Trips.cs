@@ -512,7 +512,7 @@ private void updater_ActivationCompleted(object sender, Microsoft.ApplicationBlo
 			objAbout.Dispose();
 		}
 
-		private void menuItem3_Click(object sender, System.EventArgs e)
+		private void mnuExit_Click(object sender, System.EventArgs e)
 		{
 			this.Close();
 		}
