@@ -873,8 +873,8 @@ namespace TourClient
 
 		private void StartActivityThread()
 		{
-			ThreadStart updateThreadStarter = new ThreadStart(CheckForActivity);
-			activityThread = new Thread(updateThreadStarter);
+			ThreadStart activityThreadStarter = new ThreadStart(CheckForActivity);
+			activityThread = new Thread(activityThreadStarter);
 			activityThread.Start();
 		}
 		

@@ -508,9 +508,9 @@ namespace TourClient
 
 		private void Search()
 		{
-			frmSearch currentTrip = new frmSearch(cookies,ref tourSecurity);
-			currentTrip.ShowDialog();
-            currentTrip.Dispose();  //CleanUp
+			frmSearch searchForm = new frmSearch(cookies,ref tourSecurity);
+			searchForm.ShowDialog();
+            searchForm.Dispose();  //CleanUp
 		}  //Search
 		private void RecalculateTripTotal()
 		{

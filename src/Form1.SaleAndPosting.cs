@@ -309,8 +309,8 @@ namespace TourClient
 
                 if (!rptForm.Cancelled)
                 {
-                    CatSumReport reportPPosting = new CatSumReport(cookies, printerName, companyName, rptForm.Parameters);
-                    reportPPosting.Print(statusBar1.Panels[PANEL_MESSAGES]);
+                    CatSumReport catSumReport = new CatSumReport(cookies, printerName, companyName, rptForm.Parameters);
+                    catSumReport.Print(statusBar1.Panels[PANEL_MESSAGES]);
                 }
 			}
 			else 
@@ -487,7 +487,7 @@ namespace TourClient
 		private void PostInvoicesManually() 
 		{
 			string[] errorList = null;
-			TORBERIATourManagerWebServices dsTours = null;			// web service object
+			TORBERIATourManagerWebServices tourService = null;			// web service object
 
 			OleDbDataReader drHeader = null;
 			OleDbDataReader drDetail = null;
@@ -519,12 +519,12 @@ namespace TourClient
 				cmdReadInvoices.Connection = tpConnection;
 
 				// create the web service object
-				dsTours = new TORBERIATourManagerWebServices();
+				tourService = new TORBERIATourManagerWebServices();
 				// Timeout is in milliseconds: 600000 is ten minutes per call.
-				dsTours.Timeout = 600000;
-				dsTours.Url =  ConfigurationSettings.AppSettings["TourServiceURL"];
+				tourService.Timeout = 600000;
+				tourService.Url =  ConfigurationSettings.AppSettings["TourServiceURL"];
                 // The shared cookie container carries the logged-in session to the service.
-                dsTours.CookieContainer = cookies;
+                tourService.CookieContainer = cookies;
 
                 string strComm = "SELECT COUNT(IDREG) FROM TMINVH";
                 cmdReadInvoices.CommandText = strComm;
@@ -583,7 +583,7 @@ namespace TourClient
 					drPayment.Close();
 
 					// send the invoice to the Tour Data DB
-					if (dsTours.PostInvoice(newInvoice, out errorList)) 
+					if (tourService.PostInvoice(newInvoice, out errorList)) 
 						DeleteInvoiceFromTransDB(newInvoice.RegisterID,
 							newInvoice.TransactionDate,
 							newInvoice.TransactionTime);
@@ -624,8 +624,8 @@ namespace TourClient
                 if (tpConnection3 != null)
                     tpConnection3.Dispose();
 
-                if (dsTours != null)
-                    dsTours.Dispose();
+                if (tourService != null)
+                    tourService.Dispose();
 
                 progressBar1.Visible = false;
                 statusBar1.Panels[PANEL_PROGRESS].Text = "";

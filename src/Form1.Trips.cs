@@ -657,18 +657,18 @@ private void updater_ActivationCompleted(object sender, Microsoft.ApplicationBlo
         #region Update Trip Functionality
 
         /// <summary>
-        /// Returns false when offline or on any error. The local tripInfo shadows the form field
-        /// and is read from the hidden column before any server call.
+        /// Returns false when offline or on any error. The local tripInformation, not the form's
+        /// tripInfo, is read from the hidden column before any server call.
         /// </summary>
         private bool UpdateTripStatus(int tripStatus)
         {
             TourClient.TService.TORBERIATourManagerWebServices client = null;
             string[] msgListFromServer = null;
             TripInfo tInfo = new TripInfo(ref fgridTrips);
-            TourData.TripInformation tripInfo = new TripInformation();
-            GlobalDefines.Defines.DeserializeTripInformation(ref tripInfo, fgridTrips.GetData(fgridTrips.Row, fgridTrips.Col + 1).ToString());
+            TourData.TripInformation tripInformation = new TripInformation();
+            GlobalDefines.Defines.DeserializeTripInformation(ref tripInformation, fgridTrips.GetData(fgridTrips.Row, fgridTrips.Col + 1).ToString());
             frmNotes notes = null;
-            string tn;
+            string tripNotes;
 
             if (AppIsOffline(true))
                 return false;
@@ -684,52 +684,52 @@ private void updater_ActivationCompleted(object sender, Microsoft.ApplicationBlo
                 client.Url = ConfigurationSettings.AppSettings["TourServiceURL"];
 
                 tInfo.GetTripProperties(fgridTrips.Row, fgridTrips.Col);
-                tn = lblTripNotes.Text.Trim();
+                tripNotes = lblTripNotes.Text.Trim();
 
                 // Notes are asked for only when locking. If the dialog is not confirmed, the
                 // existing trip notes are sent unchanged.
                 if (tripStatus == (int)TripStatus.LOCKED)
                 {
-                    notes = new frmNotes(tn);
+                    notes = new frmNotes(tripNotes);
                     notes.ShowDialog(this);
                     if (notes.DialogResult == DialogResult.OK)
-                        tn = notes.Notes;
+                        tripNotes = notes.Notes;
                     notes.Dispose();
                 }
 
                 // The grid, the button image and the menu check change only when the server
                 // accepts the change. Server messages are shown in either case.
-                if (client.ChangeTripStatus2(tInfo.TripID, tInfo.Time, tripStatus, tn, out msgListFromServer))
+                if (client.ChangeTripStatus2(tInfo.TripID, tInfo.Time, tripStatus, tripNotes, out msgListFromServer))
                 {
                     if (tripStatus == (int)TripStatus.LOCKED)
                     {
-                        if (tripInfo.HasFoodTicket)
+                        if (tripInformation.HasFoodTicket)
                             fgridTrips.SetCellImage(HitInfo.Row, HitInfo.Column, imageList2.Images[0]);
                         else
                             fgridTrips.SetCellImage(HitInfo.Row, HitInfo.Column, imageList1.Images[3]);
 
-                        tripInfo.Locked = true;
-                        tripInfo.Status = TripStatus.LOCKED;
+                        tripInformation.Locked = true;
+                        tripInformation.Status = TripStatus.LOCKED;
                         tInfo.Locked = true;
                         btnLock.ImageIndex = 3;
                         cMenuLocked.Checked = true;
                     }
                     else
                     {
-                        if (tripInfo.HasFoodTicket)
+                        if (tripInformation.HasFoodTicket)
                             fgridTrips.SetCellImage(HitInfo.Row, HitInfo.Column, imageList1.Images[6]);
                         else
                             fgridTrips.SetCellImage(HitInfo.Row, HitInfo.Column, null);
 
-                        tripInfo.Locked = false;
-                        tripInfo.Status = TripStatus.OPEN;
+                        tripInformation.Locked = false;
+                        tripInformation.Status = TripStatus.OPEN;
                         tInfo.Locked = false;
                         btnLock.ImageIndex = 5;
                         cMenuLocked.Checked = false;
                     }
 
                     //Set the TripInformation in the grid
-                    fgridTrips.SetData(tInfo.TripRow, tInfo.TripColumn + 1, GlobalDefines.Defines.SerializeTripInformation(ref tripInfo));
+                    fgridTrips.SetData(tInfo.TripRow, tInfo.TripColumn + 1, GlobalDefines.Defines.SerializeTripInformation(ref tripInformation));
                 }
 
                 //Show messages generated from server
@@ -790,12 +790,12 @@ private void updater_ActivationCompleted(object sender, Microsoft.ApplicationBlo
 
                 if (client.ChangePrivateFlag(tInfo.TripID, tInfo.Time, cMenuPrivate.Checked, out msgListFromServer))
                 {
-                    C1.Win.C1FlexGrid.CellStyle tk = fgridTrips.GetCellStyle(HitInfo.Row, HitInfo.Column);
+                    C1.Win.C1FlexGrid.CellStyle cellStyle = fgridTrips.GetCellStyle(HitInfo.Row, HitInfo.Column);
                     tInfo.SetTripInfo(HitInfo.Row, HitInfo.Column, cMenuPrivate.Checked);
                     // A tentative (blue) cell keeps its style, matching the priority used in
                     // SetCellColor. Otherwise private shows yellow, and a non-private trip is red
                     // when full and green otherwise.
-                    if (tk.Name !="BlueCell")
+                    if (cellStyle.Name !="BlueCell")
                         if (cMenuPrivate.Checked)
                             fgridTrips.SetCellStyle(HitInfo.Row, HitInfo.Column, fgridTrips.Styles["YellowCell"]);
                         else
