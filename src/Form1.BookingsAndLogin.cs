@@ -632,8 +632,9 @@ namespace TourClient
 		private string FormatToLongTime(string Time)
 		{
 			// Pads to 8 digits so the hours always sit in the first two characters and the minutes
-			// in the next two. Example: "130" becomes "00000130", giving 0 hours and 1 minute, so
-			// the result is "1 minute". Characters after the first four are never read.
+			// in the next two. Example: "1300000" becomes "01300000", giving 1 hour and 30 minutes,
+			// so the result is "1 hour and 30 minutes". Characters after the first four are never
+			// read.
 			string t = Time.PadLeft(8,'0');
 			string sh = "";
 			string sm = "";
