@@ -178,14 +178,14 @@ namespace TourClient
             string data = fgridTrips.GetData(iRow, iCol).ToString();
             if (data.Trim().Length > 0)
             {
-                TourData.TripInformation tripInfo = new TripInformation();
-                GlobalDefines.Defines.DeserializeTripInformation(ref tripInfo, fgridTrips.GetData(iRow, iCol + 1).ToString());
+                TourData.TripInformation tripInformation = new TripInformation();
+                GlobalDefines.Defines.DeserializeTripInformation(ref tripInformation, fgridTrips.GetData(iRow, iCol + 1).ToString());
 
-                if (tripInfo.TentativeSeats > 0)
+                if (tripInformation.TentativeSeats > 0)
                     fgridTrips.SetCellStyle(iRow, iCol, styleTent);
-                else if (tripInfo.Private)
+                else if (tripInformation.Private)
                     fgridTrips.SetCellStyle(iRow, iCol, stylePriv);
-                else if (tripInfo.SeatsAvailable == 0)
+                else if (tripInformation.SeatsAvailable == 0)
                     fgridTrips.SetCellStyle(iRow, iCol, styleFull);
                 else
                     fgridTrips.SetCellStyle(iRow, iCol, styleAvail);
@@ -193,15 +193,15 @@ namespace TourClient
                 // A trip that is locked and has a food ticket uses the combined image from
                 // imageList2. The branch below only sets the food image when that case does not
                 // apply, so it never replaces the combined image.
-                if (tripInfo.Status == TripStatus.LOCKED && tripInfo.HasFoodTicket)
+                if (tripInformation.Status == TripStatus.LOCKED && tripInformation.HasFoodTicket)
                     fgridTrips.SetCellImage(iRow, iCol, imageList2.Images[0]);
                 else
                 {
-                    if (tripInfo.Status == TripStatus.LOCKED)
+                    if (tripInformation.Status == TripStatus.LOCKED)
                         fgridTrips.SetCellImage(iRow, iCol, imageList1.Images[3]);
                     else
                         fgridTrips.SetCellImage(iRow, iCol, null);
-                    if (tripInfo.HasFoodTicket)
+                    if (tripInformation.HasFoodTicket)
                         fgridTrips.SetCellImage(iRow, iCol, imageList1.Images[6]);
                 }
             }
