@@ -144,7 +144,7 @@ namespace TourClient
 		{
 			OleDbConnection dbConn = null;
 			OleDbCommand cmd = null;
-			OleDbCommand cmd2 = null;
+			OleDbCommand rightsCommand = null;
 			ArrayList al = new ArrayList();
 			object[] oal = null;
 			string[] sa = null;
@@ -170,16 +170,16 @@ namespace TourClient
 					string profileId = drFind["PROFILEID"].ToString();
 					drFind.Close();
 					
-					cmd2 = new OleDbCommand("SELECT RESOURCEID FROM CSSEC WHERE PGMID=@PGMID AND PGMVER=@PGMVER AND PROFILEID=@PROFILEID", dbConn);
-					cmd2.Parameters.Add("@PGMID", OleDbType.Char);
-					cmd2.Parameters.Add("@PGMVER", OleDbType.Char);
-					cmd2.Parameters.Add("@PROFILEID", OleDbType.Char);
+					rightsCommand = new OleDbCommand("SELECT RESOURCEID FROM CSSEC WHERE PGMID=@PGMID AND PGMVER=@PGMVER AND PROFILEID=@PROFILEID", dbConn);
+					rightsCommand.Parameters.Add("@PGMID", OleDbType.Char);
+					rightsCommand.Parameters.Add("@PGMVER", OleDbType.Char);
+					rightsCommand.Parameters.Add("@PROFILEID", OleDbType.Char);
 
-					cmd2.Parameters["@PGMID"].Value = "TM";
-					cmd2.Parameters["@PGMVER"].Value = "10A";
-					cmd2.Parameters["@PROFILEID"].Value = profileId;
+					rightsCommand.Parameters["@PGMID"].Value = "TM";
+					rightsCommand.Parameters["@PGMVER"].Value = "10A";
+					rightsCommand.Parameters["@PROFILEID"].Value = profileId;
 
-					drFind = cmd2.ExecuteReader();
+					drFind = rightsCommand.ExecuteReader();
 					while (drFind.Read())
 					{
 						al.Add(drFind["RESOURCEID"]);
@@ -208,9 +208,9 @@ namespace TourClient
 					cmd.Dispose();
 				}
 
-				if (cmd2 != null)
+				if (rightsCommand != null)
 				{
-					cmd2.Dispose();
+					rightsCommand.Dispose();
 				}
 
 				if (dbConn.State == ConnectionState.Open)
