@@ -197,9 +197,9 @@ namespace TourClient
 			{
 				throw new Exception(dbe.Message);
 			}
-			catch (Exception dbe2)
+			catch (Exception ex)
 			{
-				throw new Exception(dbe2.Message);
+				throw new Exception(ex.Message);
 			}
 			finally
 			{
