@@ -403,9 +403,9 @@ namespace TourClient
 
             graph.DrawString("Ticket Type", fontBody, Brushes.Black, fTicketX, currentY);
 
-            string sE3 = "Seats";
-            size = graph.MeasureString(sE3, fontBody);
-            graph.DrawString(sE3, fontBody, Brushes.Black, rectPage.Width - size.Width, currentY);
+            string sSeats = "Seats";
+            size = graph.MeasureString(sSeats, fontBody);
+            graph.DrawString(sSeats, fontBody, Brushes.Black, rectPage.Width - size.Width, currentY);
 
             currentY = currentY + size.Height;
             graph.DrawLine(Pens.Black, fTicketX, currentY, rectPage.Width, currentY);
