@@ -224,7 +224,7 @@ namespace TourClient
                 // Second part of fake line size fix.
                 currentY = currentY + size.Height / 5;
 
-				decimal dTaxTotal = curTrans.SubTotal;
+				decimal dTotal = curTrans.SubTotal;
 				sMessage = "SubTotal: ";
 				size = graph.MeasureString(sMessage, fontBody);
 				graph.DrawString(sMessage, fontBody, Brushes.Black, outerpos, currentY);
@@ -237,7 +237,7 @@ namespace TourClient
 				for(int i=0;i<5;i++)
 					if (curTrans.AuthorityTotals[i] != 0)
 					{
-						dTaxTotal += curTrans.AuthorityTotals[i];
+						dTotal += curTrans.AuthorityTotals[i];
 						graph.DrawString(curTrans.TaxInfo.TaxAuthorities[i], fontBody, Brushes.Black, outerpos, currentY);
 						sMessage = String.Format("{0:###,##0.00}", curTrans.AuthorityTotals[i]);
 						size = graph.MeasureString(sMessage, fontBody);
@@ -247,7 +247,7 @@ namespace TourClient
 				sMessage = "Total: ";
 				size = graph.MeasureString(sMessage, fontBody);
 				graph.DrawString(sMessage, fontBody, Brushes.Black, outerpos, currentY);
-				sMessage = String.Format("{0:###,##0.00}", dTaxTotal);
+				sMessage = String.Format("{0:###,##0.00}", dTotal);
 				size = graph.MeasureString(sMessage, fontBody);
 				graph.DrawString(sMessage, fontBody, Brushes.Black, rectPage.Width - size.Width, currentY);
 				currentY = currentY + size.Height;
