@@ -285,14 +285,14 @@ namespace TourClient
 			currentY += sizeBody.Height;
 
 
-			string closeDate = row["TRIPDATE"].ToString();
+			string tripDate = row["TRIPDATE"].ToString();
 			// Keeps only the text before the first space, which drops a time part such as "
 			// 12:00:00 AM" from a DateTime written as text. A value with no space, or a leading
 			// space, is left as it is.
-			if (closeDate.Trim() != "" && closeDate.IndexOf(" ") > 0)
-				closeDate = closeDate.Substring(0, closeDate.IndexOf(" "));
+			if (tripDate.Trim() != "" && tripDate.IndexOf(" ") > 0)
+				tripDate = tripDate.Substring(0, tripDate.IndexOf(" "));
 
-			string line4 = "Date: " + closeDate + " Time: " + row["TRIPTIME"];	
+			string line4 = "Date: " + tripDate + " Time: " + row["TRIPTIME"];	
 			graph.DrawString(line4, this.fontBody, Brushes.Black, 0, currentY);
 			currentY += sizeBody.Height;
 
@@ -356,11 +356,11 @@ namespace TourClient
 			currentY += sizeBody.Height;
 
 
-			string closeDate = row["TRIPDATE"].ToString();
-			if (closeDate.Trim() != "" && closeDate.IndexOf(" ") > 0)
-				closeDate = closeDate.Substring(0, closeDate.IndexOf(" "));
+			string tripDate = row["TRIPDATE"].ToString();
+			if (tripDate.Trim() != "" && tripDate.IndexOf(" ") > 0)
+				tripDate = tripDate.Substring(0, tripDate.IndexOf(" "));
 
-			string line4 = "Date: " + closeDate + " Time: " + row["TRIPTIME"];	
+			string line4 = "Date: " + tripDate + " Time: " + row["TRIPTIME"];	
 			graph.DrawString(line4, this.fontBody, Brushes.Black, 0, currentY);
 			currentY += sizeBody.Height;
 
