@@ -116,7 +116,7 @@ namespace TourClient
 			
 			// The width of a sample amount is reserved on the right, and the description column is
 			// narrowed by that width.
-			SizeF sizeLarge = graph.MeasureString("99,999.00", this.fontBody);
+			SizeF sizeAmount = graph.MeasureString("99,999.00", this.fontBody);
 			
 			rectPage.Width = graph.VisibleClipBounds.Width;
 
@@ -190,8 +190,8 @@ namespace TourClient
 			
 			// The description box allows at most two body lines; longer text is clipped inside the
 			// box.
-			RectangleF rectText = new RectangleF(posCol2, currentY, rectPage.Width - sizeLarge.Width - posCol2, sizeBody.Height * 2);
-			SizeF sizeText = new SizeF(rectPage.Width - sizeLarge.Width - posCol2, sizeBody.Height * 2);
+			RectangleF rectText = new RectangleF(posCol2, currentY, rectPage.Width - sizeAmount.Width - posCol2, sizeBody.Height * 2);
+			SizeF sizeText = new SizeF(rectPage.Width - sizeAmount.Width - posCol2, sizeBody.Height * 2);
 			// Mono's printing clips to a layout box in the wrong units, so only the characters
 			// that fit are drawn, unclipped.
 			StringFormat format = new StringFormat(StringFormatFlags.NoClip);
