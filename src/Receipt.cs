@@ -196,8 +196,6 @@ namespace TourClient
                         size = graph.MeasureString(sMessage, fontBody, sizeTextRect, stringFmt, out charactersFitted, out linesFilled);
                         graph.DrawString(sMessage.Substring(0, charactersFitted), fontBody, Brushes.Black, rectText, stringFmt);
 
-                        float heightDiff = size.Height;
-
                         sMessage = String.Format("{0:###,##0.00}", row["SUBTOTAL"]);
                         size = graph.MeasureString(sMessage, fontBody);
                         graph.DrawString(sMessage, fontBody, Brushes.Black, rectPage.Width - size.Width, currentY);

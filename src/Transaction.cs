@@ -487,7 +487,6 @@ namespace TourClient
 						// Foreign cash is converted at the looked-up rate and rounded to 2 places:
 						// 10.00 at 1.35 becomes 13.50. FCURAMT keeps the amount actually tendered.
 						decimal exRate = Lookups.GetExchangeRate();
-						decimal uscAmt = decimal.Round(Payment.Price * exRate,2);
 						row["FCURAMT"] = Payment.Price;
 						row["AMOUNT"] = decimal.Round(Payment.Price * exRate,2);
 						Payment.Price = decimal.Round(Payment.Price * exRate,2);

@@ -204,7 +204,6 @@ namespace TourClient
 			sizeBody = graph.MeasureString(line, this.fontBody, sizeText, format, out charactersFitted, out linesFitted);
 
 			graph.DrawString(line.Substring(0, charactersFitted), this.fontBody, Brushes.Black, rectText, format);
-			float lineHeight = sizeBody.Height;
 			currentY += sizeBody.Height;
 
 			line = "Dummy";			
@@ -215,9 +214,6 @@ namespace TourClient
 			line = "SubTotal: $999,999.00";
 			sizeBody = graph.MeasureString(line, this.fontBody);
 
-			// posCol3 is worked out here but not used further on this voucher.
-			float posCol3 = rectPage.Width - sizeBody.Width;
-						
 			graph.DrawLine(Pens.Black, 0, currentY, rectPage.Width, currentY);
 			// A gap of one fifth of a line separates the rule from the tax number.
 			currentY += sizeBody.Height / 5;
