@@ -20,12 +20,12 @@ namespace TourClient
 			// Each journal table has the columns of its invoice table in the same order: rows are
 			// copied by position.
 			dsInvoice invoice = new dsInvoice();
-			Journal(invoice.TMINVH, "INVHJ");
-			Journal(invoice.TMINVD, "INVDJ");
-			Journal(invoice.TMPYMT, "PYMTJ");
+			AddJournalTable(invoice.TMINVH, "INVHJ");
+			AddJournalTable(invoice.TMINVD, "INVDJ");
+			AddJournalTable(invoice.TMPYMT, "PYMTJ");
 		}
 
-		private void Journal(DataTable source, string name)
+		private void AddJournalTable(DataTable source, string name)
 		{
 			DataTable table = source.Clone();
 			table.TableName = name;
