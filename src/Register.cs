@@ -119,13 +119,11 @@ namespace TourClient
 
 			cmd = new OleDbCommand("SELECT NEXTCLOSE FROM OPTIONS WHERE IDOPT = 'T01'", oleDbConn);
 			int nextClose = Convert.ToInt32(cmd.ExecuteScalar());
-			int nextCloseInc = nextClose;
-			nextCloseInc ++;
 			cmd.Dispose();
 
 			cmd = new OleDbCommand("UPDATE OPTIONS SET NEXTCLOSE = @NEXTCLOSE WHERE IDOPT = 'T01'", oleDbConn);
 			cmd.Parameters.Add("@NEXTCLOSE", OleDbType.Integer);
-			cmd.Parameters["@NEXTCLOSE"].Value = nextCloseInc;
+			cmd.Parameters["@NEXTCLOSE"].Value = nextClose + 1;
 
 			cmd.ExecuteNonQuery();
 			
