@@ -192,18 +192,18 @@ namespace TourClient
             {
                 decimal subt = 0;
                 // A date with no sales lines gives null sums, which print as zero.
-                decimal catgors = reader["CATTOTAL"] == DBNull.Value ? 0 : Convert.ToDecimal(reader["CATTOTAL"]);
+                decimal sales = reader["CATTOTAL"] == DBNull.Value ? 0 : Convert.ToDecimal(reader["CATTOTAL"]);
                 decimal discs = reader["DISC"] == DBNull.Value ? 0 : Convert.ToDecimal(reader["DISC"]);
                 decimal refs = reader["REFTOTAL"] == DBNull.Value ? 0 : Convert.ToDecimal(reader["REFTOTAL"]);
                 
                 // CATTOTAL is net of discounts, so adding DISC back gives gross sales. Discounts
                 // are then shown negative. Example: CATTOTAL 500, DISC 50, REFTOTAL -20 prints
                 // Sales 550.00, Discounts -50.00, Refunds -20.00 and a subtotal of 480.00.
-                catgors = catgors + discs;
+                sales = sales + discs;
                 discs = discs * -1;
 
                 gph.DrawString("Sales:", fontBody, Brushes.Black, 0, posy);
-                s = string.Format("{0:###,##0.00}", catgors);
+                s = string.Format("{0:###,##0.00}", sales);
                 sizeString = gph.MeasureString(s, fontBody);
                 gph.DrawString(s, fontBody, Brushes.Black, sizePage.Width - sizeString.Width, posy);
                 posy += sizeString.Height;
@@ -220,7 +220,7 @@ namespace TourClient
                 gph.DrawString(s, fontBody, Brushes.Black, sizePage.Width - sizeString.Width, posy);
                 posy += sizeString.Height;
 
-                subt = subt + catgors;
+                subt = subt + sales;
                 subt = subt + discs;
                 subt = subt + refs;
 
