@@ -181,7 +181,7 @@ namespace TourClient
             string eq = "";
             string time="";
             string eqform="";
-            string timeform="";
+            string lineText="";
             string timedisplay="";
 			// print a line for each summary row that fits on the page: a new vessel takes up to
 			// four lines.
@@ -202,10 +202,10 @@ namespace TourClient
                 // A new vessel gets a blank line, a heading such as "Description (ID)" and a rule.
                 if (eq != lasteq)
                 {
-                    timeform = eqform + " (" + eq + ")";
-                    sizeString = gph.MeasureString(timeform, fontBody);
+                    lineText = eqform + " (" + eq + ")";
+                    sizeString = gph.MeasureString(lineText, fontBody);
                     posy += sizeString.Height;
-                    gph.DrawString(timeform, fontBody, Brushes.Black, 0, posy);
+                    gph.DrawString(lineText, fontBody, Brushes.Black, 0, posy);
                     posy += sizeString.Height;
                     gph.DrawLine(Pens.Black, 0, posy, sizePage.Width, posy);
                     lasteq = eq;
@@ -216,22 +216,22 @@ namespace TourClient
  
                 if (time != lasttime)
                 {
-                    timeform = timedisplay;
+                    lineText = timedisplay;
                     sizeString = gph.MeasureString(timedisplay, fontBody);
-                    gph.DrawString(timeform, fontBody, Brushes.Black, 0, posy);
+                    gph.DrawString(lineText, fontBody, Brushes.Black, 0, posy);
                     posy += sizeString.Height;
                     lasttime = time;
                 }
 
                 // The category is indented four spaces under its departure time, with the quantity
                 // right-aligned on the same line.
-                timeform = "    " + drow["IDPRCAT"].ToString();
-                sizeString = gph.MeasureString(timeform, fontBody);
-                gph.DrawString(timeform, fontBody, Brushes.Black, 0, posy);
+                lineText = "    " + drow["IDPRCAT"].ToString();
+                sizeString = gph.MeasureString(lineText, fontBody);
+                gph.DrawString(lineText, fontBody, Brushes.Black, 0, posy);
 
-                timeform = drow["QTY"].ToString().Trim();
-                sizeString = gph.MeasureString(timeform, fontBody);
-                gph.DrawString(timeform, fontBody, Brushes.Black, sizePage.Width-sizeString.Width, posy);
+                lineText = drow["QTY"].ToString().Trim();
+                sizeString = gph.MeasureString(lineText, fontBody);
+                gph.DrawString(lineText, fontBody, Brushes.Black, sizePage.Width-sizeString.Width, posy);
 
                 posy += sizeString.Height;
 			}
