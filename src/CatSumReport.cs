@@ -180,7 +180,7 @@ namespace TourClient
             string lasttime = "";
             string eq = "";
             string time="";
-            string eqform="";
+            string eqDescription="";
             string lineText="";
             string timedisplay="";
 			// print a line for each summary row that fits on the page: a new vessel takes up to
@@ -196,13 +196,13 @@ namespace TourClient
                 time = drow["TRIPTIME"].ToString().Trim();
                 timedisplay = GlobalDefines.Defines.FormatAccpacTimeToDisplayTime(time).ToString().Trim();
                 eq = drow["IDEQUIP"].ToString().Trim();
-                eqform = Lookups.GetEquipmentDescription(eq);
+                eqDescription = Lookups.GetEquipmentDescription(eq);
 
                
                 // A new vessel gets a blank line, a heading such as "Description (ID)" and a rule.
                 if (eq != lasteq)
                 {
-                    lineText = eqform + " (" + eq + ")";
+                    lineText = eqDescription + " (" + eq + ")";
                     sizeString = gph.MeasureString(lineText, fontBody);
                     posy += sizeString.Height;
                     gph.DrawString(lineText, fontBody, Brushes.Black, 0, posy);
